@@ -1,7 +1,9 @@
+using Aspose.Email.Clients.Imap;
 using Aspose.Email.Mapi;
 using Aspose.Email.Storage.Pst;
 using Microsoft.Exchange.WebServices.Data;
 using System;
+using System.Collections.Generic;
 using System.ComponentModel;
 using System.Diagnostics;
 using System.IO;
@@ -12,6 +14,73 @@ namespace LanlaNex
 {
     public partial class Form1 : Form
     {
+        private ExchangeService exservices;
+        private Folder CurrentFolder;
+
+        #region Load
+        /// <summary>
+        /// Opens BrowseLoadDialog with the files chosen so far and, after Next, loads the chosen
+        /// files into the tree.
+        /// </summary>
+        private void toolStripOpen_Click(object sender, EventArgs e)
+        {
+            BrowseLoadDialog dialog = new BrowseLoadDialog();
+            dialog.StartPosition = FormStartPosition.CenterParent;
+            dialog.pd = pd;
+            dialog.sourceFileListData = new List<sourceFileList>(sourceFileListData);
+            // Only Next clears CancelProcess, so closing the dialog's window cancels too.
+            dialog.CancelProcess = true;
+            dialog.ShowDialog();
+            if (dialog.CancelProcess)
+            {
+                return;
+            }
+            sourceFileListData = dialog.sourceFileListData;
+            tempPath = dialog.tempPath;
+            LoadSourceFiles();
+        }
+
+        /// <summary>
+        /// Fills treeView1 with a root node per source file and a checked node per folder below the
+        /// store's root, nested as in the store, and each file's FolderList with those folders,
+        /// parents first. A file that can't be opened keeps no FolderList.
+        /// </summary>
+        private void LoadSourceFiles()
+        {
+            treeView1.Nodes.Clear();
+            foreach (sourceFileList file in sourceFileListData)
+            {
+                TreeNode fileNode = treeView1.Nodes.Add(file.FileName);
+                fileNode.Checked = true;
+                try
+                {
+                    using (PersonalStorage store = PersonalStorage.FromFile(file.FilePath))
+                    {
+                        file.FolderList = new List<clsFolderList>();
+                        AddFolderNodes(store.RootFolder, fileNode.Nodes, file.FolderList);
+                    }
+                }
+                catch
+                {
+                    file.FolderList = null;
+                    fileNode.Nodes.Clear();
+                }
+                fileNode.ExpandAll();
+            }
+        }
+
+        private void AddFolderNodes(FolderInfo parent, TreeNodeCollection nodes, List<clsFolderList> folderList)
+        {
+            foreach (FolderInfo folder in parent.GetSubFolders())
+            {
+                TreeNode node = nodes.Add(folder.DisplayName);
+                node.Checked = true;
+                folderList.Add(new clsFolderList { TreeNode = node, folderInfo = folder });
+                AddFolderNodes(folder, node.Nodes, folderList);
+            }
+        }
+        #endregion
+
         #region Export
         private void toolStripExport_Click(object sender, EventArgs e)
         {
@@ -39,7 +108,12 @@ namespace LanlaNex
                     };
 
                     frm.ShowDialog();
-
+                    if (!frm.CancelProcess)
+                    {
+                        export_mode = frm.export_mode;
+                        destinationPath = frm.destinationPath;
+                        RunWithProgress(bw_DoWorkOSTANDPSTSaveMailbox);
+                    }
                 }
             }
         }
@@ -73,14 +147,95 @@ namespace LanlaNex
 
         #endregion
 
+        #region Import into Office 365 / Exchange and Gmail / IMAP
+        /// <summary>
+        /// Logs in to an EWS address and, when the mailbox answers, imports the checked folders on
+        /// a BackgroundWorker while the progress form shows.
+        /// </summary>
+        private void toolStripOffice365_Click(object sender, EventArgs e)
+        {
+            if (this.treeView1.Nodes.Count == 0)
+            {
+                return;
+            }
+            LoginForm login = new LoginForm();
+            login.Text = "Office 365 / Exchange Login";
+            login.pd = pd;
+            login.Server = "https://outlook.office365.com/EWS/Exchange.asmx";
+            if (login.ShowDialog(this) != DialogResult.OK)
+            {
+                return;
+            }
+            try
+            {
+                exservices = new ExchangeService();
+                exservices.Credentials = new WebCredentials(login.UserName, login.Password);
+                exservices.Url = new Uri(login.Server);
+                Folder.Bind(exservices, WellKnownFolderName.MsgFolderRoot);
+            }
+            catch (Exception ex)
+            {
+                exservices = null;
+                MessageBox.Show(ex.Message, pd.pd_title);
+                return;
+            }
+            RunWithProgress(ImportIntoOffice365orLiveExchangeServerLoadData);
+        }
+
+        /// <summary>
+        /// Logs in to an IMAP server and opens MigrateToGmail with the loaded files and the
+        /// connected client.
+        /// </summary>
+        private void toolStripGmail_Click(object sender, EventArgs e)
+        {
+            if (this.treeView1.Nodes.Count == 0)
+            {
+                return;
+            }
+            LoginForm login = new LoginForm();
+            login.Text = "Gmail / IMAP Login";
+            login.pd = pd;
+            login.Server = "imap.gmail.com";
+            login.Port = 993;
+            if (login.ShowDialog(this) != DialogResult.OK)
+            {
+                return;
+            }
+            ImapClient client;
+            try
+            {
+                client = new ImapClient(login.Server, login.Port, login.UserName, login.Password);
+            }
+            catch (Exception ex)
+            {
+                MessageBox.Show(ex.Message, pd.pd_title);
+                return;
+            }
+            using (client)
+            {
+                MigrateToGmail frm = new MigrateToGmail();
+                frm.StartPosition = FormStartPosition.CenterParent;
+                frm.sourceFileListData = sourceFileListData;
+                frm.treeView = treeView1;
+                frm.tempPath = tempPath;
+                frm.pd = pd;
+                frm.SoftwareAs = SoftwareAs;
+                frm.imapclientservices = client;
+                frm.MailBoxList = new List<string> { login.UserName };
+                frm.defaultusername = login.UserName;
+                frm.ShowDialog(this);
+            }
+        }
+        #endregion
+
         private Folder CreateFolder(string folderPath, String FolderType)
         {
             try
             {
-                // Splitting on the platform separator turns "Inbox\Projects" into two segments;
+                // Splitting on the store's separator turns "Inbox\Projects" into two segments;
                 // empty segments, such as those from a leading or doubled separator, are skipped
                 // below rather than creating unnamed folders.
-                String[] pathParts = folderPath.Split(Path.DirectorySeparatorChar);
+                String[] pathParts = folderPath.Split('\\');
                 // The source container class is mapped to a server folder class before any folder
                 // is created, and every unrecognised value, including null or an empty string,
                 // ends up as "IPF.Note".
@@ -1115,6 +1270,77 @@ namespace LanlaNex
 
             }
 
+        }
+
+        /// <summary>
+        /// Uploads a task with its subject, body, start and due dates and status.
+        /// </summary>
+        private void ImportTaskItems(FolderId folder, MapiMessage message)
+        {
+            try
+            {
+                Task task = new Task(exservices);
+                try
+                {
+                    MapiTask mt = (MapiTask)message.ToMapiMessageItem();
+                    task.Subject = mt.Subject;
+                    task.Body = mt.Body;
+                    task.StartDate = mt.StartDate;
+                    task.DueDate = mt.DueDate;
+                    // Both status lists follow MAPI's task status values, in the same order.
+                    task.Status = (TaskStatus)mt.Status;
+                }
+                catch
+                {
+
+                }
+                try
+                {
+                    task.Save(folder);
+                }
+                catch (Exception)
+                {
+
+                }
+            }
+            catch (Exception)
+            {
+
+            }
+        }
+
+        /// <summary>
+        /// Uploads a sticky note as an item of class IPM.StickyNote with its subject and body.
+        /// </summary>
+        private void ImportStickyNoteItems(FolderId folder, MapiMessage message)
+        {
+            try
+            {
+                EmailMessage note = new EmailMessage(exservices);
+                try
+                {
+                    MapiNote mn = (MapiNote)message.ToMapiMessageItem();
+                    note.ItemClass = "IPM.StickyNote";
+                    note.Subject = mn.Subject;
+                    note.Body = mn.Body;
+                }
+                catch
+                {
+
+                }
+                try
+                {
+                    note.Save(folder);
+                }
+                catch (Exception)
+                {
+
+                }
+            }
+            catch (Exception)
+            {
+
+            }
         }
     }
 

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.ComponentModel;
 using System.IO;
 using System.Linq;
@@ -10,12 +11,124 @@ using System.Diagnostics;
 using Aspose.Email;
 using Aspose.Email.Mapi;
 using Aspose.Email.Storage.Pst;
-using Aspose.Email.Clients.Exchange.WebService;
 
 namespace LanlaNex
 {
     public partial class Form1 : Form
     {
+        private BackgroundWorker processingworker;
+        // The edition: the trial exports, imports and migrates at most 30 items a folder.
+        private readonly string SoftwareAs = "Demo";
+        private readonly string lc = "Unlicensed trial";
+        private Product pd = new Product { pd_title = "LanlaNex Mail Converter" };
+        private AlertForm alert = new AlertForm();
+        private List<sourceFileList> sourceFileListData = new List<sourceFileList>();
+        private string tempPath = Path.GetTempPath();
+        private string OSTFilePath;
+        private List<clsFolderList> FolderList;
+        private string DestinationStoreName;
+        private PersonalStorage personalStorage;
+        private PersonalStorage personalStorage1;
+        private string export_mode;
+        private string destinationPath;
+        private bool abortProcess;
+        private FolderInfo currentFolder;
+
+        public Form1()
+        {
+            InitializeComponent();
+            // Closing the progress form while a worker runs asks the worker to stop.
+            alert.FormClosing += (_, arg) =>
+            {
+                if (processingworker != null && processingworker.IsBusy)
+                {
+                    abortProcess = true;
+                }
+            };
+        }
+
+        /// <summary>
+        /// Runs a worker body on a BackgroundWorker while the progress form shows, and closes the
+        /// form when the worker completes.
+        /// </summary>
+        private void RunWithProgress(DoWorkEventHandler work)
+        {
+            abortProcess = false;
+            processingworker = new BackgroundWorker();
+            processingworker.DoWork += work;
+            processingworker.RunWorkerCompleted += (_, arg) => alert.Close();
+            processingworker.RunWorkerAsync();
+            alert.ShowDialog(this);
+        }
+
+        /// <summary>
+        /// The folder that the export's PST files are written into, made if it is missing.
+        /// </summary>
+        private string getPSTPath(string path)
+        {
+            Directory.CreateDirectory(path);
+            return path;
+        }
+
+        /// <summary>
+        /// Makes the export's destination store, named after the source file, in personalStorage.
+        /// </summary>
+        private void CreatePST(string folderPath, string storeName)
+        {
+            personalStorage = PersonalStorage.Create(Path.Combine(folderPath, storeName + ".pst"));
+        }
+
+        /// <summary>
+        /// Makes the folders of a source folder's full path ("Top of Personal Folders\Inbox\Sub")
+        /// below the destination store's root, which stands for the path's first part; the folders
+        /// that are made take the given container class.
+        /// </summary>
+        private void AddFolderOSTPST(string folderPath, string containerClass)
+        {
+            FolderInfo folder = personalStorage.RootFolder;
+            foreach (string name in folderPath.Split('\\').Skip(1))
+            {
+                folder = folder.GetSubFolders().FirstOrDefault(f => f.DisplayName == name) ?? folder.AddSubFolder(name, containerClass);
+            }
+        }
+
+        /// <summary>
+        /// Sets currentFolder to the destination store's folder of that full path.
+        /// </summary>
+        private void initFolder(string folderPath)
+        {
+            currentFolder = personalStorage.RootFolder;
+            foreach (string name in folderPath.Split('\\').Skip(1))
+            {
+                currentFolder = currentFolder.GetSubFolders().First(f => f.DisplayName == name);
+            }
+        }
+
+        /// <summary>
+        /// Saves and closes the destination store.
+        /// </summary>
+        private void ReleaseStore()
+        {
+            personalStorage.Dispose();
+            personalStorage = null;
+        }
+
+        /// <summary>
+        /// A folder's full path made safe for a file path: characters that a file name can't hold
+        /// become spaces, and the backslashes stay as separators.
+        /// </summary>
+        private string GetValidFileName(string folderPath)
+        {
+            foreach (char c in Path.GetInvalidFileNameChars())
+            {
+                if (c != '\\')
+                {
+                    folderPath = folderPath.Replace(c, ' ');
+                }
+            }
+            return folderPath;
+        }
+
         /// <summary>
         /// BackgroundWorker DoWork handler that exports the checked folders of every source file in
         /// sourceFileListData using the format in export_mode. It runs on a worker thread, so every

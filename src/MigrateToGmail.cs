@@ -102,6 +102,9 @@ namespace LanlaNex
                 this.Text = main_title;
             }
 
+            // The server's folders, where InitFolderPathID looks for the Inbox to fall back on.
+            this.folderInfoColl = this.imapclientservices.ListFolders();
+
             try
             {
                 //Get Mailbox
