@@ -633,11 +633,11 @@ namespace LanlaNex
                                         try
                                         {
                                             Aspose.Email.Storage.Pst.FolderInfo folderInfo = sourceOstPstFile.GetFolderById(folder.folderInfo.EntryId);
-                                            var folderPath = destinationPath + "\\" + DestinationStoreName + "\\" + GetValidFileName(folderInfo.RetrieveFullPath().ToString());
-                                            // Any remaining / in the built path is turned into a
-                                            // space. This is the only mode that does this after
+                                            // Any remaining / in the store name or the folder
+                                            // path is turned into a space; the destination keeps
+                                            // its own. This is the only mode that does this after
                                             // GetValidFileName.
-                                            folderPath = folderPath.Replace(@"/", " ");
+                                            var folderPath = destinationPath + "\\" + (DestinationStoreName + "\\" + GetValidFileName(folderInfo.RetrieveFullPath().ToString())).Replace(@"/", " ");
                                             Directory.CreateDirectory(folderPath);
                                             // This mode filters by the folder's ContainerClass, so
                                             // contact, task, note, calendar and journal folders
