@@ -17,6 +17,8 @@ namespace LanlaNex
     {
         private IContainer components;
         private Button button4;
+        private Button button5;
+        private Button button6;
         private Button button7;
         private FastObjectListView objectListView1;
         private OLVColumn FromPath;
@@ -380,6 +382,8 @@ namespace LanlaNex
         {
             ComponentResourceManager resources = new ComponentResourceManager(typeof(BrowseLoadDialog));
             this.button4 = new Button();
+            this.button5 = new Button();
+            this.button6 = new Button();
             this.button7 = new Button();
             this.objectListView1 = new FastObjectListView();
             this.FromPath = new OLVColumn();
@@ -413,6 +417,40 @@ namespace LanlaNex
             this.button4.TextImageRelation = TextImageRelation.ImageBeforeText;
             this.button4.UseVisualStyleBackColor = false;
             this.button4.Click += new EventHandler(this.button4_Click);
+            // 
+            // button6
+            // 
+            this.button6.Anchor = ((AnchorStyles)((AnchorStyles.Top | AnchorStyles.Right)));
+            this.button6.BackColor = Color.DarkSeaGreen;
+            this.button6.FlatAppearance.BorderColor = Color.White;
+            this.button6.FlatStyle = FlatStyle.Flat;
+            this.button6.Font = new Font("Microsoft Sans Serif", 9.25F, FontStyle.Regular, GraphicsUnit.Point, ((byte)(0)));
+            this.button6.ForeColor = Color.White;
+            this.button6.Location = new Point(385, 156);
+            this.button6.Margin = new Padding(2);
+            this.button6.Name = "button6";
+            this.button6.Size = new Size(78, 33);
+            this.button6.TabIndex = 60;
+            this.button6.Text = "Add Folder";
+            this.button6.UseVisualStyleBackColor = false;
+            this.button6.Click += new EventHandler(this.button6_Click);
+            // 
+            // button5
+            // 
+            this.button5.Anchor = ((AnchorStyles)((AnchorStyles.Top | AnchorStyles.Right)));
+            this.button5.BackColor = Color.DarkSeaGreen;
+            this.button5.FlatAppearance.BorderColor = Color.White;
+            this.button5.FlatStyle = FlatStyle.Flat;
+            this.button5.Font = new Font("Microsoft Sans Serif", 9.25F, FontStyle.Regular, GraphicsUnit.Point, ((byte)(0)));
+            this.button5.ForeColor = Color.White;
+            this.button5.Location = new Point(467, 156);
+            this.button5.Margin = new Padding(2);
+            this.button5.Name = "button5";
+            this.button5.Size = new Size(65, 33);
+            this.button5.TabIndex = 61;
+            this.button5.Text = "Remove";
+            this.button5.UseVisualStyleBackColor = false;
+            this.button5.Click += new EventHandler(this.button5_Click);
             // 
             // button7
             // 
@@ -595,6 +633,8 @@ namespace LanlaNex
             this.ClientSize = new Size(542, 335);
             this.Controls.Add(this.panel1);
             this.Controls.Add(this.button4);
+            this.Controls.Add(this.button5);
+            this.Controls.Add(this.button6);
             this.Controls.Add(this.button7);
             this.Controls.Add(this.objectListView1);
             this.Controls.Add(this.label1);
