@@ -504,11 +504,10 @@ namespace LanlaNex
                                                 int counter = messageInfoCollection.Count;
                                                 foreach (MessageInfo messageInfo in messageInfoCollection)
                                                 {
-                                                    // Demo limit: i counts only items that got past the
-                                                    // upload call, and since the check is "greater than
-                                                    // 30" the loop admits 32 successful items before
-                                                    // breaking.
-                                                    if (SoftwareAs == "Demo" && i > 30)
+                                                    // Demo limit: i counts the items extracted so far,
+                                                    // so the loop stops after 30 of them, as the export
+                                                    // and the Gmail migration do.
+                                                    if (SoftwareAs == "Demo" && i >= 30)
                                                     {
                                                         break;
                                                     }

@@ -12,6 +12,7 @@ namespace LanlaNex.Tests
     {
         static readonly string Tree = "<folder name=\"Inbox\" class=\"IPF.Note\">" + Harness.Mail("First") + Harness.Mail("Second")
             + "<folder name=\"Projects\" class=\"IPF.Note\">" + Harness.Mail("Plan") + "</folder></folder>"
+            + "<folder name=\"Archive\" class=\"IPF.Note\">" + Harness.Mails(35) + "</folder>"
             + "<folder name=\"Junk\" class=\"IPF.Note\">" + Harness.Mail("Spam") + "</folder>"
             + "<folder name=\"Contacts\" class=\"IPF.Contact\">" + Harness.Contact + "</folder>"
             + "<folder name=\"Calendar\" class=\"IPF.Appointment\">" + Harness.Appointment + "</folder>"
@@ -37,7 +38,7 @@ namespace LanlaNex.Tests
         }
 
         [Fact]
-        public void Office365ImportRecreatesTheCheckedFoldersWithTheirItems()
+        public void Office365ImportRecreatesTheCheckedFoldersWithTheirItemsUpToTheTrialCap()
         {
             string mailboxes = Harness.NewDir();
             Environment.SetEnvironmentVariable("LANLANEX_EWS_MAILBOXES", mailboxes);
@@ -48,9 +49,10 @@ namespace LanlaNex.Tests
             Harness.Call(form, "toolStripOffice365_Click", form, EventArgs.Empty);
 
             string root = Path.Combine(mailboxes, "ann@example.com");
-            Assert.Equal(new[] { "Calendar", "Contacts", "Inbox", "Notes", "Tasks" }, Directory.GetDirectories(root).Select(Path.GetFileName).OrderBy(n => n));
+            Assert.Equal(new[] { "Archive", "Calendar", "Contacts", "Inbox", "Notes", "Tasks" }, Directory.GetDirectories(root).Select(Path.GetFileName).OrderBy(n => n));
             Assert.Equal(2, Directory.GetFiles(Path.Combine(root, "Inbox"), "*.eml").Length);
             Assert.Contains("Subject: Plan", Item(Path.Combine(root, "Inbox", "Projects"), "eml"));
+            Assert.Equal(30, Directory.GetFiles(Path.Combine(root, "Archive"), "*.eml").Length);
             string contact = Item(Path.Combine(root, "Contacts"), "contact");
             Assert.Contains("GivenName: Ann", contact);
             Assert.Contains("EmailAddresses[EmailAddress1]: ann@example.com", contact);
