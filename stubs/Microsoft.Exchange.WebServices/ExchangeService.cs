@@ -99,11 +99,9 @@ namespace Microsoft.Exchange.WebServices.Data
 
     public class Folder
     {
-        private readonly ExchangeService service;
-
+        /// <summary>A new folder; Save makes it in the service's mailbox.</summary>
         public Folder(ExchangeService service)
         {
-            this.service = service;
         }
 
         internal Folder(ExchangeService service, string path) : this(service)

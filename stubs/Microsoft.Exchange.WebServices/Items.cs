@@ -85,12 +85,11 @@ namespace Microsoft.Exchange.WebServices.Data
     {
         private readonly Dictionary<int, object> extendedProperties = new Dictionary<int, object>();
 
+        /// <summary>A new item; Save writes it into a folder of the service's mailbox.</summary>
         protected Item(ExchangeService service)
         {
-            Service = service;
         }
 
-        internal ExchangeService Service { get; }
         public string Subject { get; set; }
         public string Body { get; set; }
         public AttachmentCollection Attachments { get; } = new AttachmentCollection();
