@@ -7,7 +7,7 @@ using Xunit;
 
 namespace LanlaNex.Tests
 {
-    public class FormTests
+    public class FormTests : WindowTests
     {
         [Fact]
         public void HelpAndAboutShowTheTitleAndTheTrialEdition()

@@ -15,6 +15,15 @@ namespace LanlaNex.Tests
     /// Drives Form1 as the program does: its private fields and members are reached by
     /// reflection, and a dialog that a job opens is answered by a timer once it shows.
     /// </summary>
+    /// <summary>Closes the windows that a test leaves open, once it ends.</summary>
+    public abstract class WindowTests : IDisposable
+    {
+        public void Dispose()
+        {
+            foreach (Form form in Application.OpenForms.Cast<Form>().ToList()) form.Close();
+        }
+    }
+
     static class Harness
     {
         const BindingFlags Members = BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public;
@@ -67,10 +76,14 @@ namespace LanlaNex.Tests
         public const string Appointment = "<item class=\"IPM.Appointment\"><Subject>Review</Subject><Location>Room 4</Location>"
             + "<StartDate>2024-06-03T09:00:00Z</StartDate><EndDate>2024-06-03T10:30:00Z</EndDate><Body>Agenda</Body></item>";
 
-        /// <summary>A main window with these store files chosen and loaded into its tree.</summary>
+        /// <summary>
+        /// A main window, shown as the program shows it before any job, so that a worker reaches
+        /// its controls through Invoke, with these store files chosen and loaded into its tree.
+        /// </summary>
         public static Form1 Load(params string[] paths)
         {
             Form1 form = new Form1();
+            form.Show();
             Set(form, "sourceFileListData", paths.Select(p => new sourceFileList { FilePath = p, FileName = Path.GetFileNameWithoutExtension(p) }).ToList());
             Call(form, "LoadSourceFiles");
             return form;

@@ -8,7 +8,7 @@ using Xunit;
 
 namespace LanlaNex.Tests
 {
-    public class ImportTests
+    public class ImportTests : WindowTests
     {
         static readonly string Tree = "<folder name=\"Inbox\" class=\"IPF.Note\">" + Harness.Mail("First") + Harness.Mail("Second")
             + "<folder name=\"Projects\" class=\"IPF.Note\">" + Harness.Mail("Plan") + "</folder></folder>"
