@@ -2,7 +2,8 @@
 // be had here). Each reads its fields from the message's named properties: a contact's group
 // member reads the property named by the group's prefix and the member, such as "GivenName",
 // "HomeCity", "Email1EmailAddress" or "MobileTelephoneNumber"; a fax number reads "HomeFax" or
-// "BusinessFax". vCard and iCalendar text is written here directly.
+// "BusinessFax". vCard and iCalendar text is written here directly; a contact, appointment or task
+// is handed to MsgKit's own class for the .msg save.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -154,6 +155,49 @@ namespace Aspose.Email.Mapi
         public MapiContactElectronicAddressPropertySet ElectronicAddresses { get { return new MapiContactElectronicAddressPropertySet(this); } }
         public MapiContactTelephonePropertySet Telephones { get { return new MapiContactTelephonePropertySet(this); } }
 
+        /// <summary>Saves an Outlook contact message with the fields that the vCard holds.</summary>
+        internal override void SaveMsg(string fileName, MsgKit.Sender sender)
+        {
+            MapiContactNamePropertySet name = NameInfo;
+            MapiContactTelephonePropertySet phones = Telephones;
+            using (MsgKit.Contact contact = new MsgKit.Contact(sender, Subject ?? "")
+            {
+                GivenName = name.GivenName,
+                MiddleName = name.MiddleName,
+                SurName = name.Surname,
+                NickName = name.Nickname,
+                DepartmentName = ProfessionalInfo.DepartmentName,
+                Title = ProfessionalInfo.Title,
+                PersonalHomePage = PersonalInfo.PersonalHomePage,
+                Email1 = MsgAddress(ElectronicAddresses.Email1),
+                Email2 = MsgAddress(ElectronicAddresses.Email2),
+                Email3 = MsgAddress(ElectronicAddresses.Email3),
+                MobileTelephoneNumber = phones.MobileTelephoneNumber,
+                PagerTelephoneNumber = phones.PagerTelephoneNumber,
+                Business = new MsgKit.ContactBusiness { TelephoneNumber = phones.BusinessTelephoneNumber, FaxNumber = ElectronicAddresses.BusinessFax.FaxNumber, HomePage = PersonalInfo.BusinessHomePage },
+                Home = MsgAddress(new MsgKit.ContactHome { TelephoneNumber = phones.HomeTelephoneNumber, FaxNumber = ElectronicAddresses.HomeFax.FaxNumber }, PhysicalAddresses.HomeAddress),
+                Work = MsgAddress(new MsgKit.ContactWork(), PhysicalAddresses.WorkAddress),
+                Other = MsgAddress(new MsgKit.ContactOther(), PhysicalAddresses.OtherAddress)
+            })
+            {
+                Fill(contact).Save(fileName);
+            }
+        }
+
+        private static MsgKit.Address MsgAddress(MapiContactElectronicAddress email)
+        {
+            return email.EmailAddress == null ? null : new MsgKit.Address(email.EmailAddress, email.DisplayName ?? email.EmailAddress);
+        }
+
+        private static T MsgAddress<T>(T msg, MapiContactPhysicalAddress address) where T : MsgKit.ContactCommon
+        {
+            msg.Street = address.Street ?? address.Address;
+            msg.City = address.City;
+            msg.PostalCode = address.PostalCode;
+            msg.Country = address.Country;
+            return msg;
+        }
+
         /// <summary>Writes the contact as vCard 3.0 text.</summary>
         public void Save(string fileName, ContactSaveFormat format)
         {
@@ -214,6 +258,14 @@ namespace Aspose.Email.Mapi
         public DateTime StartDate { get { return GetDate("StartDate") ?? DateTime.MinValue; } }
         public DateTime EndDate { get { return GetDate("EndDate") ?? StartDate; } }
 
+        internal override void SaveMsg(string fileName, MsgKit.Sender sender)
+        {
+            using (MsgKit.Appointment appointment = new MsgKit.Appointment(sender, Subject ?? "") { Location = Location, MeetingStart = StartDate, MeetingEnd = EndDate })
+            {
+                Fill(appointment).Save(fileName);
+            }
+        }
+
         /// <summary>Writes the appointment as an iCalendar event.</summary>
         public void Save(string fileName, AppointmentSaveFormat format)
         {
@@ -243,6 +295,15 @@ namespace Aspose.Email.Mapi
             {
                 MapiTaskStatus status;
                 return Enum.TryParse(Get("Status"), out status) ? status : MapiTaskStatus.NotStarted;
+            }
+        }
+
+        /// <summary>Saves an Outlook task message; both status lists follow MAPI's values, in the same order.</summary>
+        internal override void SaveMsg(string fileName, MsgKit.Sender sender)
+        {
+            using (MsgKit.Task task = new MsgKit.Task(sender, Subject ?? "") { StartDate = StartDate, DueDate = DueDate, Status = (MsgKit.Enums.TaskStatus)Status })
+            {
+                Fill(task).Save(fileName);
             }
         }
     }

@@ -3,11 +3,13 @@ using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using Aspose.Email.Storage.Pst;
+using MsgReader.Outlook;
+using Message = MsgReader.Outlook.Storage.Message;
 using Xunit;
 
 namespace LanlaNex.Tests
 {
-    public class ExportTests
+    public class ExportTests : WindowTests
     {
         static readonly string Tree = "<folder name=\"Inbox\" class=\"IPF.Note\">" + Harness.Mail("First") + Harness.Mail("Second: re?")
             + "<folder name=\"Old\" class=\"IPF.Note\">" + Harness.Mail("Third") + "</folder></folder>"
@@ -70,6 +72,16 @@ namespace LanlaNex.Tests
             byte[] compound = File.ReadAllBytes(Path.Combine(Folder(msg, "Inbox"), "Second  re .msg"));
             Assert.Equal(new byte[] { 0xD0, 0xCF, 0x11, 0xE0 }, compound.Take(4));
             Assert.True(File.Exists(Path.Combine(Folder(msg, "Inbox", "Old"), "Third.msg")));
+            using (Message contact = new Message(Path.Combine(Folder(msg, "Contacts"), "Ann Smith.msg")))
+            {
+                Assert.Equal(MessageType.Contact, contact.Type);
+                Assert.Equal("ann@example.com", contact.Contact.Email1EmailAddress);
+            }
+            using (Message appointment = new Message(Path.Combine(Folder(msg, "Calendar"), "Review.msg")))
+            {
+                Assert.Equal(MessageType.Appointment, appointment.Type);
+                Assert.Equal(new DateTime(2024, 6, 3, 9, 0, 0, DateTimeKind.Utc), appointment.Appointment.Start.Value.UtcDateTime);
+            }
 
             string vcf = Export(form, "vcf");
             Assert.Empty(Directory.GetFiles(Folder(vcf, "Inbox")));
