@@ -258,6 +258,7 @@ namespace Aspose.Email.Mapi
         public DateTime StartDate { get { return GetDate("StartDate") ?? DateTime.MinValue; } }
         public DateTime EndDate { get { return GetDate("EndDate") ?? StartDate; } }
 
+        /// <summary>Saves an Outlook appointment message with its location, start and end.</summary>
         internal override void SaveMsg(string fileName, MsgKit.Sender sender)
         {
             using (MsgKit.Appointment appointment = new MsgKit.Appointment(sender, Subject ?? "") { Location = Location, MeetingStart = StartDate, MeetingEnd = EndDate })

@@ -11,10 +11,6 @@ using LanlaNex;
 
 namespace LanlaNex.Tests
 {
-    /// <summary>
-    /// Drives Form1 as the program does: its private fields and members are reached by
-    /// reflection, and a dialog that a job opens is answered by a timer once it shows.
-    /// </summary>
     /// <summary>Closes the windows that a test leaves open, once it ends.</summary>
     public abstract class WindowTests : IDisposable
     {
@@ -24,6 +20,10 @@ namespace LanlaNex.Tests
         }
     }
 
+    /// <summary>
+    /// Drives Form1 as the program does: its private fields and members are reached by
+    /// reflection, and a dialog that a job opens is answered by a timer once it shows.
+    /// </summary>
     static class Harness
     {
         const BindingFlags Members = BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public;
