@@ -33,7 +33,8 @@ namespace LanlaNex
         private Panel panel1;
         public Product pd { get; set; }
         public string PSTFilePath { get; set; }
-        public bool CancelProcess { get; set; }
+        // Only Next clears it, so closing the window cancels as Cancel does.
+        public bool CancelProcess { get; set; } = true;
         public List<sourceFileList> sourceFileListData { get; set; }
         public string tempPath { get; set; }
         public BrowseLoadDialog()
@@ -252,7 +253,7 @@ namespace LanlaNex
                             sourceFileList2.FilePath = fullName2;
                             sourceFileList2.FileName = name2;
                             this.sourceFileListData.Add(sourceFileList2);
-                            objectListView1.AddObjects(this.sourceFileListData);
+                            objectListView1.AddObject(sourceFileList2);
                         }
                         catch
                         {

@@ -28,8 +28,6 @@ namespace LanlaNex
             dialog.StartPosition = FormStartPosition.CenterParent;
             dialog.pd = pd;
             dialog.sourceFileListData = new List<sourceFileList>(sourceFileListData);
-            // Only Next clears CancelProcess, so closing the dialog's window cancels too.
-            dialog.CancelProcess = true;
             dialog.ShowDialog();
             if (dialog.CancelProcess)
             {
@@ -239,7 +237,7 @@ namespace LanlaNex
                 // The source container class is mapped to a server folder class before any folder
                 // is created, and every unrecognised value, including null or an empty string,
                 // ends up as "IPF.Note".
-                if (FolderType == "Appointment" || FolderType == "calendar")
+                if (FolderType == "Appointment" || FolderType == "calendar" || FolderType == "IPF.Appointment")
                 {
                     FolderType = "IPF.Appointment";
                 }
@@ -247,15 +245,15 @@ namespace LanlaNex
                 {
                     FolderType = "IPF.Activity";
                 }
-                else if (FolderType == "Task" || FolderType == "task")
+                else if (FolderType == "Task" || FolderType == "task" || FolderType == "IPF.Task")
                 {
                     FolderType = "IPF.Task";
                 }
-                else if (FolderType == "Notes" || FolderType == "note")
+                else if (FolderType == "Notes" || FolderType == "note" || FolderType == "IPF.StickyNote")
                 {
                     FolderType = "IPF.StickyNote";
                 }
-                else if (FolderType == "Contact" || FolderType == "contact")
+                else if (FolderType == "Contact" || FolderType == "contact" || FolderType == "IPF.Contact")
                 {
                     FolderType = "IPF.Contact";
                 }
@@ -395,6 +393,7 @@ namespace LanlaNex
             {
                 return;
             }
+            notSavedCount = 0;
             if (sourceFileListData.Count > 0)
             {
                 try
@@ -527,7 +526,7 @@ namespace LanlaNex
                                                         }
                                                         // i is only advanced when extraction succeeds; a
                                                         // failing item leaves the progress value unchanged
-                                                        // and is silently skipped.
+                                                        // and is counted in notSavedCount.
                                                         i++;
                                                         if (label6.InvokeRequired)
                                                         {
@@ -554,7 +553,7 @@ namespace LanlaNex
                                                     }
                                                     catch
                                                     {
-
+                                                        notSavedCount++;
                                                     }
 
                                                 }
@@ -565,7 +564,7 @@ namespace LanlaNex
                                         }
                                         catch
                                         {
-
+                                            notSavedCount++;
                                         }
 
 
@@ -589,6 +588,7 @@ namespace LanlaNex
                     {
 
                         sw.Write("<h1><center>Saving Process has been completed</center></h1>");
+                        WriteNotSaved(sw);
                         sw.Close();
                     }
                     if (treeView1.InvokeRequired)
@@ -601,7 +601,8 @@ namespace LanlaNex
                             }
 
                             // The tree is re-enabled only on this path; an exception earlier in
-                            // the run jumps to the outer catch and leaves it as it was.
+                            // the run jumps to the outer catch, which shows it, and leaves the
+                            // tree as it was.
                             this.treeView1.Enabled = true;
                         }));
                     }
@@ -615,9 +616,9 @@ namespace LanlaNex
                         this.treeView1.Enabled = true;
                     }
                 }
-                catch
+                catch (Exception ex)
                 {
-
+                    MessageBox.Show(ex.Message);
                 }
             }
         }
@@ -734,15 +735,15 @@ namespace LanlaNex
 
                 try
                 {
-                    // The temp file is only deleted after a successful save; when Save throws the
-                    // EML stays behind in the temp folder.
+                    // A save that the server rejects is counted; the temp file is deleted either
+                    // way.
                     emailmessage.Save(folder);
-                    File.Delete(tempsavepath);
                 }
                 catch (Exception)
                 {
-
+                    notSavedCount++;
                 }
+                File.Delete(tempsavepath);
 
                 emailmessage = null;
             }
@@ -876,11 +877,11 @@ namespace LanlaNex
                     }
 
                     string m_homecountrycode = mapicontact.PhysicalAddresses.HomeAddress.CountryCode;
-                    if (!string.IsNullOrEmpty(m_homecountrycode))
+                    if (!string.IsNullOrEmpty(m_homecountrycode) && string.IsNullOrEmpty(home.CountryOrRegion))
                     {
-                        // The country code is appended directly onto the country text with no
-                        // separator, so "Germany" and "DE" become "GermanyDE".
-                        home.CountryOrRegion += m_homecountrycode;
+                        // The country code stands in for the country only where the text is
+                        // missing.
+                        home.CountryOrRegion = m_homecountrycode;
                     }
 
                     string m_homezipcode = mapicontact.PhysicalAddresses.HomeAddress.PostalCode;
@@ -1200,7 +1201,7 @@ namespace LanlaNex
                 }
                 catch (Exception)
                 {
-
+                    notSavedCount++;
                 }
 
             }
@@ -1245,7 +1246,7 @@ namespace LanlaNex
                         }
                     }
                     // Start is set before End; the server save fails if End comes before Start,
-                    // and that failure is swallowed.
+                    // and that failure is counted.
                     appointment.Start = mc.StartDate;
                     appointment.Subject = mc.Subject;
                     appointment.Location = mc.Location;
@@ -1261,7 +1262,7 @@ namespace LanlaNex
                 }
                 catch (Exception)
                 {
-
+                    notSavedCount++;
                 }
             }
             catch (Exception)
@@ -1299,7 +1300,7 @@ namespace LanlaNex
                 }
                 catch (Exception)
                 {
-
+                    notSavedCount++;
                 }
             }
             catch (Exception)
@@ -1333,7 +1334,7 @@ namespace LanlaNex
                 }
                 catch (Exception)
                 {
-
+                    notSavedCount++;
                 }
             }
             catch (Exception)

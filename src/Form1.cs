@@ -4,6 +4,7 @@ using System.ComponentModel;
 using System.IO;
 using System.Linq;
 using System.Text;
+using System.Text.RegularExpressions;
 using System.Threading;
 using System.Windows.Forms;
 using Timer = System.Windows.Forms.Timer;
@@ -33,6 +34,10 @@ namespace LanlaNex
         private string destinationPath;
         private bool abortProcess;
         private FolderInfo currentFolder;
+        // What the export or import could not save, and the file paths that the export has
+        // written, both for the run under way.
+        private int notSavedCount;
+        private HashSet<string> savedFiles = new HashSet<string>(StringComparer.OrdinalIgnoreCase);
 
         public Form1()
         {
@@ -130,6 +135,34 @@ namespace LanlaNex
         }
 
         /// <summary>
+        /// The path in folderPath of a file for a message of that subject and extension: characters
+        /// that a file name can't hold become spaces, a message with no subject is named
+        /// "No Subject", and a name that this export has written already takes a number, as in
+        /// "Hello (2).eml".
+        /// </summary>
+        private string GetMessageFilePath(string folderPath, string subject, string extension)
+        {
+            string messageName = GetValidFileName((subject ?? "No Subject").Replace(":", " ").Replace(@"\", " ").Replace("?", " ").Replace(@"/", " "));
+            string filePath = folderPath + "\\" + messageName + extension;
+            for (int n = 2; !savedFiles.Add(filePath); n++)
+            {
+                filePath = folderPath + "\\" + messageName + " (" + n + ")" + extension;
+            }
+            return filePath;
+        }
+
+        /// <summary>
+        /// Adds to a completion page how many items or folders the run could not save, if any.
+        /// </summary>
+        private void WriteNotSaved(StreamWriter writer)
+        {
+            if (notSavedCount > 0)
+            {
+                writer.Write("<p><center>Items or folders that could not be saved: " + notSavedCount + "</center></p>");
+            }
+        }
+
+        /// <summary>
         /// BackgroundWorker DoWork handler that exports the checked folders of every source file in
         /// sourceFileListData using the format in export_mode. It runs on a worker thread, so every
         /// touch of treeView1, alert or webBrowser1 goes through treeView1.Invoke when
@@ -141,6 +174,8 @@ namespace LanlaNex
             // The worker is kept in processingworker so other code can reach the running
             // BackgroundWorker.
             processingworker = sender as BackgroundWorker;
+            notSavedCount = 0;
+            savedFiles.Clear();
             System.Threading.Thread.Sleep(500);
 
             if (treeView1.InvokeRequired)
@@ -181,12 +216,14 @@ namespace LanlaNex
 
             // Only exceptions that escape the per-folder and per-message catches reach the outer
             // handler. An example is a failure in PersonalStorage.FromFile. Such an exception ends
-            // the loop over the remaining source files, and the completion page is still written
-            // afterwards.
+            // the loop over the remaining source files, and the completion page that is still
+            // written afterwards says that saving has stopped.
+            bool completed = true;
             try
             {
                 foreach (var file in sourceFileListData)
                 {
+                    if (abortProcess) break;
                     // OSTFilePath, FolderList and DestinationStoreName are form fields, so each
                     // source file overwrites the previous one's values. DestinationStoreName
                     // becomes the output PST name or the top directory under destinationPath.
@@ -222,10 +259,8 @@ namespace LanlaNex
                                         alert.prStatus = "Loading Message";
                                     }
 
-                                    // abortProcess is checked only in the PST branch's folder loop
-                                    // and in every message loop. In the other modes an abort stops
-                                    // the current folder's messages, but the remaining checked
-                                    // folders are still created and visited.
+                                    // abortProcess is checked in every file, folder and message
+                                    // loop, so an abort stops the export where it is.
                                     if (abortProcess) break;
                                     if (folder.TreeNode.Checked)
                                     {
@@ -305,9 +340,9 @@ namespace LanlaNex
                                                                 break;
                                                             }
                                                         }
-                                                        // A message that fails to extract or add is skipped
-                                                        // silently and the loop goes on with the next one. i
-                                                        // has already been incremented, so the skipped
+                                                        // A message that fails to extract or add is counted in
+                                                        // notSavedCount and the loop goes on with the next one.
+                                                        // i has already been incremented, so the skipped
                                                         // message still counts toward the trial cap of 30.
                                                         try
                                                         {
@@ -339,16 +374,19 @@ namespace LanlaNex
                                                         }
                                                         catch
                                                         {
+                                                            notSavedCount++;
                                                         }
                                                     }
                                                 }
                                             }
                                             catch
                                             {
+                                                notSavedCount++;
                                             }
                                         }
                                         catch
                                         {
+                                            notSavedCount++;
                                         }
                                     }
                                 }
@@ -366,6 +404,7 @@ namespace LanlaNex
                                 // is attempted, whatever its class.
                                 foreach (var folder in FolderList)
                                 {
+                                    if (abortProcess) break;
                                     if (folder.TreeNode.Checked)
                                     {
                                         try
@@ -430,12 +469,6 @@ namespace LanlaNex
                                                         try
                                                         {
                                                             MapiMessage message = sourceOstPstFile.ExtractMessage(info);
-                                                            // Only : \ ? and / are replaced in the file name. If
-                                                            // Subject is null, Replace throws, and the catch
-                                                            // skips the item with no file and no progress
-                                                            // update. Two items with the same cleaned subject
-                                                            // map to the same file name in the folder.
-                                                            var messageName = message.Subject.Replace(":", " ").Replace(@"\", " ").Replace("?", " ").Replace(@"/", " ");
                                                             if (export_mode == "vcf")
                                                             {
                                                                 try
@@ -445,9 +478,10 @@ namespace LanlaNex
                                                                     // classes in a folder exported as VCF are therefore
                                                                     // skipped, and progress still advances.
                                                                     MapiContact contact = new MapiContact();
-                                                                    ((MapiContact)(message.ToMapiMessageItem())).Save(folderPath + "\\" + messageName + ".vcf", Aspose.Email.Mapi.ContactSaveFormat.VCard);
+                                                                    ((MapiContact)(message.ToMapiMessageItem())).Save(GetMessageFilePath(folderPath, message.Subject, ".vcf"), Aspose.Email.Mapi.ContactSaveFormat.VCard);
                                                                 }
-                                                                catch { }
+                                                                catch (InvalidCastException) { }
+                                                                catch { notSavedCount++; }
                                                             }
                                                             else if (export_mode == "ics")
                                                             {
@@ -457,19 +491,20 @@ namespace LanlaNex
                                                                     // MapiCalendar produce an .ics file. Others fail the
                                                                     // cast and are skipped by the inner catch.
                                                                     MapiCalendar calender = new MapiCalendar();
-                                                                    ((MapiCalendar)(message.ToMapiMessageItem())).Save(folderPath + "\\" + messageName + ".ics", Aspose.Email.Calendar.AppointmentSaveFormat.Ics);
+                                                                    ((MapiCalendar)(message.ToMapiMessageItem())).Save(GetMessageFilePath(folderPath, message.Subject, ".ics"), Aspose.Email.Calendar.AppointmentSaveFormat.Ics);
                                                                 }
-                                                                catch { }
+                                                                catch (InvalidCastException) { }
+                                                                catch { notSavedCount++; }
                                                             }
                                                             else
                                                             {
                                                                 try
                                                                 {
-                                                                    // The save has its own catch, so a failed write
-                                                                    // still reaches the progress update below.
-                                                                    message.Save(folderPath + "\\" + messageName + ".msg");
+                                                                    // The save has its own catch, so a failed write is
+                                                                    // counted and still reaches the progress update below.
+                                                                    message.Save(GetMessageFilePath(folderPath, message.Subject, ".msg"));
                                                                 }
-                                                                catch { }
+                                                                catch { notSavedCount++; }
                                                             }
                                                             // Progress is updated for every item, whether or not
                                                             // its file was written.
@@ -496,16 +531,19 @@ namespace LanlaNex
                                                         }
                                                         catch
                                                         {
+                                                            notSavedCount++;
                                                         }
                                                     }
                                                 }
                                             }
                                             catch
                                             {
+                                                notSavedCount++;
                                             }
                                         }
                                         catch
                                         {
+                                            notSavedCount++;
                                         }
                                     }
                                 }
@@ -518,6 +556,7 @@ namespace LanlaNex
                                 // count toward the trial cap.
                                 foreach (var folder in FolderList)
                                 {
+                                    if (abortProcess) break;
                                     if (folder.TreeNode.Checked)
                                     {
                                         try
@@ -576,11 +615,7 @@ namespace LanlaNex
                                                             // these words is excluded too.
                                                             if (!message.MessageClass.ToLower().Contains("contact") && !message.MessageClass.ToLower().Contains("task") && !message.MessageClass.ToLower().Contains("stickynote") && !message.MessageClass.ToLower().Contains("appointment") && !message.MessageClass.ToLower().Contains("activity"))
                                                             {
-                                                                var messageName = message.Subject.Replace(":", " ").Replace(@"\", " ").Replace("?", " ").Replace(@"/", " ");
-                                                                // Saving to an existing path replaces that file, so
-                                                                // a later message with the same cleaned subject
-                                                                // overwrites an earlier one.
-                                                                message.Save(folderPath + "\\" + messageName + ".eml", SaveOptions.DefaultEml);
+                                                                message.Save(GetMessageFilePath(folderPath, message.Subject, ".eml"), SaveOptions.DefaultEml);
                                                             }
                                                             if (treeView1.InvokeRequired)
                                                             {
@@ -605,16 +640,19 @@ namespace LanlaNex
                                                         }
                                                         catch
                                                         {
+                                                            notSavedCount++;
                                                         }
                                                     }
                                                 }
                                             }
                                             catch
                                             {
+                                                notSavedCount++;
                                             }
                                         }
                                         catch
                                         {
+                                            notSavedCount++;
                                         }
                                     }
 
@@ -628,6 +666,7 @@ namespace LanlaNex
                                 StreamWriter mboxWriter = null;
                                 foreach (var folder in FolderList)
                                 {
+                                    if (abortProcess) break;
                                     if (folder.TreeNode.Checked)
                                     {
                                         try
@@ -706,12 +745,9 @@ namespace LanlaNex
                                                                 MapiMessage message = sourceOstPstFile.ExtractMessage(info);
                                                                 if (!message.MessageClass.ToLower().Contains("contact") && !message.MessageClass.ToLower().Contains("task") && !message.MessageClass.ToLower().Contains("stickynote") && !message.MessageClass.ToLower().Contains("appointment") && !message.MessageClass.ToLower().Contains("activity"))
                                                                 {
-                                                                    var messageName = message.Subject.Replace(":", " ").Replace(@"\", " ").Replace("?", " ").Replace(@"/", " ");
-                                                                    string emlFilepath = folderPath + "\\" + messageName + ".eml";
-                                                                    // Messages with the same cleaned subject reuse this
-                                                                    // temporary path. This is harmless only because each
-                                                                    // file is read and deleted before the next message
-                                                                    // is saved.
+                                                                    string emlFilepath = GetMessageFilePath(folderPath, message.Subject, ".eml");
+                                                                    // Each file is read and deleted before the next
+                                                                    // message is saved.
                                                                     message.Save(emlFilepath, SaveOptions.DefaultEml);
                                                                     try
                                                                     {
@@ -719,8 +755,8 @@ namespace LanlaNex
                                                                         {
                                                                             // Each entry starts with a "From - " line and is
                                                                             // followed by a CRLF after the EML text. EML lines
-                                                                            // inside the body that begin with "From " are
-                                                                            // written unchanged.
+                                                                            // that begin with "From ", after any ">", take one
+                                                                            // more ">", so that they start no entry.
                                                                             string txtLine = "From - ";
                                                                             string removefilepath = emlFilepath;
                                                                             string filePath = emlFilepath;
@@ -733,7 +769,7 @@ namespace LanlaNex
                                                                             reader.Close();
                                                                             mboxWriter.Write(txtLine);
                                                                             mboxWriter.Write("\r\n");
-                                                                            mboxWriter.Write(readFullTextFile);
+                                                                            mboxWriter.Write(Regex.Replace(readFullTextFile, "^(>*From )", ">$1", RegexOptions.Multiline));
                                                                             mboxWriter.Write("\r\n");
                                                                             // The EML is deleted only after its text has reached
                                                                             // the mbox writer. If an exception occurs before
@@ -743,6 +779,7 @@ namespace LanlaNex
                                                                     }
                                                                     catch
                                                                     {
+                                                                        notSavedCount++;
                                                                     }
                                                                 }
                                                                 if (treeView1.InvokeRequired)
@@ -768,12 +805,14 @@ namespace LanlaNex
                                                             }
                                                             catch
                                                             {
+                                                                notSavedCount++;
                                                             }
                                                         }
                                                     }
                                                 }
                                                 catch
                                                 {
+                                                    notSavedCount++;
                                                 }
                                                 // This is reached whether or not the message loop
                                                 // threw, because the try above has a catch. It runs
@@ -784,6 +823,7 @@ namespace LanlaNex
                                         }
                                         catch
                                         {
+                                            notSavedCount++;
                                         }
                                     }
 
@@ -795,6 +835,7 @@ namespace LanlaNex
                                 // writes one .emlx file per mail item.
                                 foreach (var folder in FolderList)
                                 {
+                                    if (abortProcess) break;
                                     if (folder.TreeNode.Checked)
                                     {
                                         try
@@ -851,112 +892,7 @@ namespace LanlaNex
                                                             MapiMessage message = sourceOstPstFile.ExtractMessage(info);
                                                             if (!message.MessageClass.ToLower().Contains("contact") && !message.MessageClass.ToLower().Contains("task") && !message.MessageClass.ToLower().Contains("stickynote") && !message.MessageClass.ToLower().Contains("appointment") && !message.MessageClass.ToLower().Contains("activity"))
                                                             {
-                                                                var messageName = message.Subject.Replace(":", " ").Replace(@"\", " ").Replace("?", " ").Replace(@"/", " ");
-                                                                message.Save(folderPath + "\\" + messageName + ".emlx", Aspose.Email.SaveOptions.CreateSaveOptions(Aspose.Email.MailMessageSaveType.EmlxFormat));
-                                                            }
-                                                            // Outside Invoke, this branch updates only the
-                                                            // status text and never sets ProgressValue, unlike
-                                                            // the other modes.
-                                                            if (treeView1.InvokeRequired)
-                                                            {
-                                                                treeView1.Invoke((MethodInvoker)(() =>
-                                                                {
-                                                                    alert.ProgressValue = i;
-                                                                    if (message.Subject != null)
-                                                                    {
-                                                                        alert.prStatus = "Saving Message " + i.ToString() + "/" + counter.ToString() + ": ( " + message.Subject.ToString() + " )";
-                                                                    }
-
-                                                                }));
-                                                            }
-                                                            else
-                                                            {
-                                                                if (message.Subject != null)
-                                                                {
-                                                                    alert.prStatus = "Saving Message " + i.ToString() + "/" + counter.ToString() + ": ( " + message.Subject.ToString() + " )";
-                                                                }
-                                                            }
-                                                        }
-                                                        catch
-                                                        {
-                                                        }
-                                                    }
-                                                }
-                                            }
-                                            catch
-                                            {
-                                            }
-                                        }
-                                        catch
-                                        {
-                                        }
-                                    }
-                                }
-                            }
-                            else if (export_mode == "html")
-                            {
-                                // The HTML mode applies the same message-class filter and writes
-                                // one .html file per mail item using the default HTML save
-                                // options.
-                                foreach (var folder in FolderList)
-                                {
-                                    if (folder.TreeNode.Checked)
-                                    {
-                                        try
-                                        {
-                                            Aspose.Email.Storage.Pst.FolderInfo folderInfo = sourceOstPstFile.GetFolderById(folder.folderInfo.EntryId);
-                                            var folderPath = destinationPath + "\\" + DestinationStoreName + "\\" + GetValidFileName(folderInfo.RetrieveFullPath().ToString());
-                                            Directory.CreateDirectory(folderPath);
-                                            try
-                                            {
-                                                if (treeView1.InvokeRequired)
-                                                {
-                                                    treeView1.Invoke((MethodInvoker)(() =>
-                                                    {
-                                                        alert.prStatus = "Extracting Folder: ( " + folderInfo.RetrieveFullPath().ToString() + " )";
-                                                    }));
-                                                }
-                                                else
-                                                {
-                                                    alert.prStatus = "Extracting Folder: ( " + folderInfo.RetrieveFullPath().ToString() + " )";
-                                                }
-
-                                                MessageInfoCollection messageInfoCollection = folderInfo.GetContents();
-                                                if (treeView1.InvokeRequired)
-                                                {
-                                                    treeView1.Invoke((MethodInvoker)(() =>
-                                                    {
-                                                        alert.ProgressMaximumValue = messageInfoCollection.Count + 1;
-                                                        alert.prStatus = "Extracting Folder: ( " + folderInfo.RetrieveFullPath().ToString() + " )";
-                                                    }));
-                                                }
-                                                else
-                                                {
-                                                    alert.ProgressMaximumValue = messageInfoCollection.Count + 1;
-                                                    alert.prStatus = "Extracting Folder: ( " + folderInfo.RetrieveFullPath().ToString() + " )";
-                                                }
-                                                if (messageInfoCollection.Count > 0)
-                                                {
-                                                    int i = 0;
-                                                    int counter = messageInfoCollection.Count;
-                                                    foreach (MessageInfo info in messageInfoCollection)
-                                                    {
-                                                        if (abortProcess) break;
-                                                        i++;
-                                                        if (SoftwareAs != "Full")
-                                                        {
-                                                            if (i > 30)
-                                                            {
-                                                                break;
-                                                            }
-                                                        }
-                                                        try
-                                                        {
-                                                            MapiMessage message = sourceOstPstFile.ExtractMessage(info);
-                                                            if (!message.MessageClass.ToLower().Contains("contact") && !message.MessageClass.ToLower().Contains("task") && !message.MessageClass.ToLower().Contains("stickynote") && !message.MessageClass.ToLower().Contains("appointment") && !message.MessageClass.ToLower().Contains("activity"))
-                                                            {
-                                                                var messageName = message.Subject.Replace(":", " ").Replace(@"\", " ").Replace("?", " ").Replace(@"/", " ");
-                                                                message.Save(folderPath + "\\" + messageName + ".html", SaveOptions.DefaultHtml);
+                                                                message.Save(GetMessageFilePath(folderPath, message.Subject, ".emlx"), Aspose.Email.SaveOptions.CreateSaveOptions(Aspose.Email.MailMessageSaveType.EmlxFormat));
                                                             }
                                                             if (treeView1.InvokeRequired)
                                                             {
@@ -981,16 +917,124 @@ namespace LanlaNex
                                                         }
                                                         catch
                                                         {
+                                                            notSavedCount++;
                                                         }
                                                     }
                                                 }
                                             }
                                             catch
                                             {
+                                                notSavedCount++;
                                             }
                                         }
                                         catch
                                         {
+                                            notSavedCount++;
+                                        }
+                                    }
+                                }
+                            }
+                            else if (export_mode == "html")
+                            {
+                                // The HTML mode applies the same message-class filter and writes
+                                // one .html file per mail item using the default HTML save
+                                // options.
+                                foreach (var folder in FolderList)
+                                {
+                                    if (abortProcess) break;
+                                    if (folder.TreeNode.Checked)
+                                    {
+                                        try
+                                        {
+                                            Aspose.Email.Storage.Pst.FolderInfo folderInfo = sourceOstPstFile.GetFolderById(folder.folderInfo.EntryId);
+                                            var folderPath = destinationPath + "\\" + DestinationStoreName + "\\" + GetValidFileName(folderInfo.RetrieveFullPath().ToString());
+                                            Directory.CreateDirectory(folderPath);
+                                            try
+                                            {
+                                                if (treeView1.InvokeRequired)
+                                                {
+                                                    treeView1.Invoke((MethodInvoker)(() =>
+                                                    {
+                                                        alert.prStatus = "Extracting Folder: ( " + folderInfo.RetrieveFullPath().ToString() + " )";
+                                                    }));
+                                                }
+                                                else
+                                                {
+                                                    alert.prStatus = "Extracting Folder: ( " + folderInfo.RetrieveFullPath().ToString() + " )";
+                                                }
+
+                                                MessageInfoCollection messageInfoCollection = folderInfo.GetContents();
+                                                if (treeView1.InvokeRequired)
+                                                {
+                                                    treeView1.Invoke((MethodInvoker)(() =>
+                                                    {
+                                                        alert.ProgressMaximumValue = messageInfoCollection.Count + 1;
+                                                        alert.prStatus = "Extracting Folder: ( " + folderInfo.RetrieveFullPath().ToString() + " )";
+                                                    }));
+                                                }
+                                                else
+                                                {
+                                                    alert.ProgressMaximumValue = messageInfoCollection.Count + 1;
+                                                    alert.prStatus = "Extracting Folder: ( " + folderInfo.RetrieveFullPath().ToString() + " )";
+                                                }
+                                                if (messageInfoCollection.Count > 0)
+                                                {
+                                                    int i = 0;
+                                                    int counter = messageInfoCollection.Count;
+                                                    foreach (MessageInfo info in messageInfoCollection)
+                                                    {
+                                                        if (abortProcess) break;
+                                                        i++;
+                                                        if (SoftwareAs != "Full")
+                                                        {
+                                                            if (i > 30)
+                                                            {
+                                                                break;
+                                                            }
+                                                        }
+                                                        try
+                                                        {
+                                                            MapiMessage message = sourceOstPstFile.ExtractMessage(info);
+                                                            if (!message.MessageClass.ToLower().Contains("contact") && !message.MessageClass.ToLower().Contains("task") && !message.MessageClass.ToLower().Contains("stickynote") && !message.MessageClass.ToLower().Contains("appointment") && !message.MessageClass.ToLower().Contains("activity"))
+                                                            {
+                                                                message.Save(GetMessageFilePath(folderPath, message.Subject, ".html"), SaveOptions.DefaultHtml);
+                                                            }
+                                                            if (treeView1.InvokeRequired)
+                                                            {
+                                                                treeView1.Invoke((MethodInvoker)(() =>
+                                                                {
+                                                                    alert.ProgressValue = i;
+                                                                    if (message.Subject != null)
+                                                                    {
+                                                                        alert.prStatus = "Saving Message " + i.ToString() + "/" + counter.ToString() + ": ( " + message.Subject.ToString() + " )";
+                                                                    }
+
+                                                                }));
+                                                            }
+                                                            else
+                                                            {
+                                                                alert.ProgressValue = i;
+                                                                if (message.Subject != null)
+                                                                {
+                                                                    alert.prStatus = "Saving Message " + i.ToString() + "/" + counter.ToString() + ": ( " + message.Subject.ToString() + " )";
+                                                                }
+                                                            }
+                                                        }
+                                                        catch
+                                                        {
+                                                            notSavedCount++;
+                                                        }
+                                                    }
+                                                }
+                                            }
+                                            catch
+                                            {
+                                                notSavedCount++;
+                                            }
+                                        }
+                                        catch
+                                        {
+                                            notSavedCount++;
                                         }
                                     }
                                 }
@@ -1003,6 +1047,7 @@ namespace LanlaNex
             {
                 // The error text is shown from the worker thread, so the message box is not owned
                 // by the form. Processing then goes on to write the completion page.
+                completed = false;
                 MessageBox.Show(ex.Message);
             }
 
@@ -1016,11 +1061,13 @@ namespace LanlaNex
             {
                 File.Delete(tempbodysavepath);
             }
-            // The file is written as UTF-8. Close inside the using block is redundant but
-            // harmless, because Dispose after Close does nothing.
+            // The file is written as UTF-8. It tells whether the export ran to its end and what it
+            // could not save. Close inside the using block is redundant but harmless, because
+            // Dispose after Close does nothing.
             using (StreamWriter writer = new StreamWriter(tempbodysavepath, false, Encoding.UTF8))
             {
-                writer.Write("<h1><center>Saving Process has been completed</center></h1>");
+                writer.Write(completed && !abortProcess ? "<h1><center>Saving Process has been completed</center></h1>" : "<h1><center>Saving Process has been stopped</center></h1>");
+                WriteNotSaved(writer);
                 writer.Close();
             }
             if (treeView1.InvokeRequired)

@@ -82,6 +82,8 @@ namespace LanlaNex
         {
             try
             {
+                // A run that the user cancelled before does not cancel this one.
+                cancel_process = false;
                 BackgroundWorker parsingProcess = new BackgroundWorker();
                 parsingProcess.DoWork += LoadData;
                 parsingProcess.RunWorkerAsync();
@@ -254,7 +256,7 @@ namespace LanlaNex
                             {
                                 // Only this server reply triggers the Inbox retry. Any other
                                 // failure on a segment is swallowed, and the loop moves on to the
-                                // next segment.
+                                // next segment below this one.
                                 if(ex.Message.Contains("NO Client tried to access nonexistent namespace"))
                                 {
                                     prefixInbox = true;
@@ -263,6 +265,7 @@ namespace LanlaNex
                                     // whole path with the Inbox prefix.
                                     break;
                                 }    
+                                addusercatalog += this.imapclientservices.Delimiter;
                             }
 
                         }
@@ -427,6 +430,7 @@ namespace LanlaNex
 
                             #region Import folder form PST
 
+                            Boolean failed = false;
                             try
                             {
                                 // personalStorage points at this open file only while inside the
@@ -460,10 +464,9 @@ namespace LanlaNex
                                             {
                                                 try
                                                 {
-                                                    // ImportMailItems appends to
-                                                    // imapclientservices.CurrentFolder, so this select
-                                                    // decides where the messages land. If it throws, the
-                                                    // previously selected folder stays current.
+                                                    // ImportMailItems appends to this.CurrentFolder, the
+                                                    // folder made for this source folder, whether or not
+                                                    // this select succeeds.
                                                     this.imapclientservices.SelectFolder(this.CurrentFolder.Name);
                                                     this.imapclientservices.SubscribeFolder(imapclientservices.CurrentFolder.Name);
                                                 }
@@ -550,16 +553,19 @@ namespace LanlaNex
                                                                 {
                                                                     var message = personalStorage.ExtractMessage(messageInfo);
                                                                     // Items whose class contains any of these words are
-                                                                    // not uploaded. They still advance imt below, so
-                                                                    // "Saved Item" counts items processed, not items
-                                                                    // uploaded.
+                                                                    // not uploaded. They still advance imt and "Saved
+                                                                    // Item" below; a message that the server did not take
+                                                                    // advances imt only.
+                                                                    Boolean saved = true;
                                                                     if (!message.MessageClass.ToLower().Contains("activity") && !message.MessageClass.ToLower().Contains("contact") && !message.MessageClass.ToLower().Contains("appointment") && !message.MessageClass.ToLower().Contains("task") && !message.MessageClass.ToLower().Contains("stickynote") && !message.MessageClass.ToLower().Contains("distlist"))
-                                                                        ImportOffice365Server(message.MessageClass, message);
+                                                                        saved = ImportOffice365Server(message.MessageClass, message);
 
                                                                     // Incremented before the UI update. Invoke runs
                                                                     // synchronously, so the delegate reads this value of
                                                                     // imt.
-                                                                    this.tempLog.saved_message_count = ++imt;
+                                                                    ++imt;
+                                                                    if (saved)
+                                                                        this.tempLog.saved_message_count++;
 
                                                                     #region save load data event
                                                                     if (this.buttonMigration.InvokeRequired)
@@ -612,7 +618,9 @@ namespace LanlaNex
                                 }
                             }
                             catch
-                            { }
+                            {
+                                failed = true;
+                            }
 
 
                             #endregion
@@ -624,7 +632,7 @@ namespace LanlaNex
                             #region save on mailbox set to Completed
                             // Status reflects cancel_process at the end of each file. A file
                             // finished before cancelling keeps "Completed", and every file after
-                            // it is marked "Cancel".
+                            // it is marked "Cancel"; a file that could not be read is "Failed".
                             if (this.buttonMigration.InvokeRequired)
                                 this.buttonMigration.Invoke((MethodInvoker)delegate
                                 {
@@ -632,6 +640,10 @@ namespace LanlaNex
                                     if (cancel_process)
                                     {
                                         sofList.Status = "Cancel";
+                                    }
+                                    else if (failed)
+                                    {
+                                        sofList.Status = "Failed";
                                     }
                                     else
                                     {
@@ -647,6 +659,10 @@ namespace LanlaNex
                                 if (cancel_process)
                                 {
                                     sofList.Status = "Cancel";
+                                }
+                                else if (failed)
+                                {
+                                    sofList.Status = "Failed";
                                 }
                                 else
                                 {
@@ -698,7 +714,8 @@ namespace LanlaNex
         /// </summary>
         /// <param name="itemType"></param>
         /// <param name="message"></param>
-        void ImportOffice365Server(String itemType, MapiMessage message)
+        /// <returns>Whether the server took the message.</returns>
+        Boolean ImportOffice365Server(String itemType, MapiMessage message)
         {
             try
             {
@@ -708,11 +725,11 @@ namespace LanlaNex
                     {
                         if (itemType == "IPF.Note" || itemType == "IPM.Note")
                         {
-                            ImportMailItems(message);
+                            return ImportMailItems(message);
                         }
                         else
                         {
-                            ImportMailItems(message);
+                            return ImportMailItems(message);
                         }
                     }
                     catch (Exception ex)
@@ -723,31 +740,36 @@ namespace LanlaNex
             }
             catch
             { }
+            return false;
         }
 
-        void ImportMailItems(MapiMessage message)
+        Boolean ImportMailItems(MapiMessage message)
         {
             try
             {
                 // Each message goes through its own .eml file under tempPath. The file is deleted
-                // only after the append succeeds.
+                // once the append is done, whether or not the server took it.
                 String fileName = tempPath + "\\temp" + this.GetFormNumber() + ".eml";
 
                 message.Save(fileName, Aspose.Email.SaveOptions.DefaultEml);
                 try
                 {
-                    imapclientservices.AppendMessage(this.imapclientservices.CurrentFolder.Name, fileName);
-                    File.Delete(fileName);
+                    imapclientservices.AppendMessage(this.CurrentFolder.Name, fileName);
+                    return true;
                 }
                 catch (Exception ex)
                 { }
+                finally
+                {
+                    File.Delete(fileName);
+                }
 
             }
             catch (Exception ex)
             {
                 Console.WriteLine(ex.Message);
             }
-
+            return false;
         }
 
         /// <summary>

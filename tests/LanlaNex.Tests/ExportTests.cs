@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Text.RegularExpressions;
 using System.Windows.Forms;
 using Aspose.Email.Storage.Pst;
 using MsgReader.Outlook;
@@ -103,24 +104,33 @@ namespace LanlaNex.Tests
         [Fact]
         public void EmlSavesMailOnlyAndTheTrialStopsAtThirtyItemsAFolder()
         {
-            Form1 form = LoadTree("<folder name=\"Inbox\" class=\"IPF.Note\">" + Harness.Mails(35) + Harness.Contact + "</folder>");
+            Form1 form = LoadTree("<folder name=\"Inbox\" class=\"IPF.Note\">" + Harness.Mails(35) + Harness.Contact + "</folder>"
+                + "<folder name=\"Sent\" class=\"IPF.Note\">" + Harness.Mail("Same") + Harness.Mail("Same") + "<item class=\"IPM.Note\"><Body>Untitled</Body></item>"
+                + "<item class=\"IPM.Note\"><Subject>Damaged</Subject><attachment name=\"a.txt\">not base64</attachment></item></folder>");
             string destination = Export(form, "eml");
             string[] files = Directory.GetFiles(Folder(destination, "Inbox"));
             Assert.Equal(30, files.Length);
             string eml = File.ReadAllText(Path.Combine(Folder(destination, "Inbox"), "Mail 7.eml"));
             Assert.Contains("Subject: Mail 7", eml);
             Assert.Contains("Body of Mail 7", eml);
+            // Mails of one subject keep a file each, one with no subject has a name, and the item
+            // that can't be read is told of on the completion page.
+            Assert.Equal(new[] { "No Subject.eml", "Same (2).eml", "Same.eml" }, Directory.GetFiles(Folder(destination, "Sent")).Select(Path.GetFileName).OrderBy(n => n));
+            Assert.Contains("could not be saved: 1", File.ReadAllText(Harness.Get<string>(form, "tempPath") + "body.html"));
         }
 
         [Fact]
         public void MboxHoldsOneEntryAMailAndSkipsContactFolders()
         {
-            Form1 form = LoadTree(Tree);
+            Form1 form = LoadTree(Tree.Replace("Body of First", "Body of First\nFrom Ann, with love"));
             string destination = Export(form, "mbox");
             string[] inbox = Directory.GetFiles(Folder(destination, "Inbox"));
             Assert.Equal(new[] { "Inbox.mbox" }, inbox.Select(Path.GetFileName));
             string mbox = File.ReadAllText(inbox[0]);
             Assert.Equal(2, mbox.Split(new[] { "From - \r\n" }, StringSplitOptions.None).Length - 1);
+            // A body line that begins with "From " is quoted, so that it starts no entry.
+            Assert.Equal(2, Regex.Matches(mbox, "^From ", RegexOptions.Multiline).Count);
+            Assert.Contains("\n>From Ann, with love", mbox);
             Assert.Contains("Subject: First", mbox);
             Assert.Empty(Directory.GetFiles(Folder(destination, "Contacts")));
         }

@@ -70,7 +70,9 @@ namespace LanlaNex.Tests
             Harness.Call(dialog, "button5_Click", dialog, EventArgs.Empty);
             Assert.Equal(new[] { "box" }, dialog.sourceFileListData.Select(f => f.FileName));
             Assert.Empty(view.Items);
+            // Closing the window, as Cancel does, tells the caller not to load.
             dialog.Close();
+            Assert.True(dialog.CancelProcess);
         }
     }
 }

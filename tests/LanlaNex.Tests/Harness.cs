@@ -99,13 +99,13 @@ namespace LanlaNex.Tests
             Folders(form).First(f => f.folderInfo.DisplayName == folderName).TreeNode.Checked = false;
         }
 
-        /// <summary>Runs act on the first form of type T that shows, on the UI thread.</summary>
-        public static void WhenShown<T>(Action<T> act) where T : Form
+        /// <summary>Runs act on the first form of type T (and, if given, that which picks) that shows, on the UI thread.</summary>
+        public static void WhenShown<T>(Action<T> act, Func<T, bool> which = null) where T : Form
         {
             Timer timer = new Timer { Interval = 100 };
             timer.Tick += (sender, e) =>
             {
-                T form = Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Visible);
+                T form = Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Visible && (which == null || which(f)));
                 if (form != null)
                 {
                     timer.Stop();

@@ -69,6 +69,19 @@ namespace LanlaNex.Tests
             string note = Item(Path.Combine(root, "Notes"), "emailmessage");
             Assert.Contains("ItemClass: IPM.StickyNote", note);
             Assert.Contains("Body: Call Bob at noon", note);
+            Assert.Equal(new[] { "IPF.Appointment", "IPF.Contact", "IPF.StickyNote", "IPF.Task" },
+                new[] { "Calendar", "Contacts", "Notes", "Tasks" }.Select(f => File.ReadAllText(Path.Combine(root, f, ".folderclass"))));
+
+            // A store file that can no longer be opened is told of.
+            File.Delete(Harness.Get<List<sourceFileList>>(form, "sourceFileListData")[0].FilePath);
+            string shown = null;
+            Harness.WhenShown<Form>(box =>
+            {
+                shown = Harness.Get<string>(box, "msgbox_text");
+                box.Close();
+            }, box => box.GetType().Name == "MessageBoxForm");
+            Harness.Call(form, "ImportIntoOffice365orLiveExchangeServerLoadData", null, null);
+            Assert.Contains("mail.pst", shown);
         }
 
         [Fact]
@@ -78,32 +91,47 @@ namespace LanlaNex.Tests
             string dir = Harness.NewDir();
             string first = "first" + Guid.NewGuid().ToString("N").Substring(0, 8);
             string second = "second" + Guid.NewGuid().ToString("N").Substring(0, 8);
-            Form1 form = Harness.Load(Harness.Store(dir, first + ".ost", Tree), Harness.Store(dir, second + ".pst", "<folder name=\"Inbox\" class=\"IPF.Note\">" + Harness.Mail("Hello") + "</folder>"));
+            // The second file's large mail is over the server's size limit (34 MB, as Gmail's).
+            string large = "<item class=\"IPM.Note\"><Subject>Large</Subject><Body>" + new string('x', 35 << 20) + "</Body></item>";
+            string gone = Harness.Store(dir, "gone.pst", "<folder name=\"Inbox\" class=\"IPF.Note\">" + Harness.Mail("Lost") + "</folder>");
+            Form1 form = Harness.Load(Harness.Store(dir, first + ".ost", Tree), Harness.Store(dir, second + ".pst", "<folder name=\"Inbox\" class=\"IPF.Note\">" + Harness.Mail("Hello") + large + "</folder>"), gone);
             Harness.Uncheck(form, "Junk");
+            File.Delete(gone);
 
             LogIn("127.0.0.1", port, "tester", "secret");
             Harness.Set(form, "tempPath", dir);
+            List<savingLogProgress> log = null;
             Harness.WhenShown<MigrateToGmail>(migrate =>
             {
-                Harness.Call(migrate, "button1_Click", migrate, EventArgs.Empty);
-                bool started = false;
-                Timer done = new Timer { Interval = 100 };
-                done.Tick += (sender, e) =>
+                Control cancel = Harness.Child(migrate, "buttonCancel");
+                bool again = false;
+                // The button reads "Cancel" while the work runs and "Exit" when it is done. The
+                // user cancels the first run at once, then starts it again.
+                cancel.TextChanged += (sender, e) =>
                 {
-                    // The button reads "Cancel" while the work runs and "Exit" when it is done.
-                    started |= Harness.Child(migrate, "buttonCancel").Text == "Cancel";
-                    if (started && Harness.Child(migrate, "buttonCancel").Text == "Exit")
+                    if (cancel.Text == "Cancel" && !again)
                     {
-                        done.Stop();
+                        Harness.Call(migrate, "button2_Click", migrate, EventArgs.Empty);
+                    }
+                    else if (cancel.Text == "Exit" && !again)
+                    {
+                        again = true;
+                        Harness.Call(migrate, "button1_Click", migrate, EventArgs.Empty);
+                    }
+                    else if (cancel.Text == "Exit")
+                    {
+                        log = Harness.Get<ListView>(migrate, "fastObjectListView1").Items.Cast<ListViewItem>().Select(i => (savingLogProgress)i.Tag).ToList();
                         migrate.Close();
                     }
                 };
-                done.Start();
+                Harness.Call(migrate, "button1_Click", migrate, EventArgs.Empty);
             });
             Harness.Call(form, "toolStripGmail_Click", form, EventArgs.Empty);
 
             List<sourceFileList> files = Harness.Get<List<sourceFileList>>(form, "sourceFileListData");
-            Assert.Equal(new[] { "Completed", "Completed" }, files.Select(f => f.Status));
+            Assert.Equal(new[] { "Completed", "Completed", "Failed" }, files.Select(f => f.Status));
+            savingLogProgress secondInbox = log.Single(row => row.mailbox_name == second);
+            Assert.Equal(new[] { 2, 1 }, new[] { secondInbox.loaded_message_count, secondInbox.saved_message_count });
             using (MailKit.Net.Imap.ImapClient imap = new MailKit.Net.Imap.ImapClient())
             {
                 imap.Connect("127.0.0.1", port, MailKit.Security.SecureSocketOptions.None);
