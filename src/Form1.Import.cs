@@ -450,7 +450,7 @@ namespace LanlaNex
                                         // belong to an earlier, closed instance.
                                         FolderInfo folderInfo = personalStorage.GetFolderById(folderlist.folderInfo.EntryId);
 
-                                        string folderPath = folderInfo.RetrieveFullPath().ToString();
+                                        string folderPath = folderInfo.RetrieveFullPath();
                                         // Stripping the root name turns "Top of Personal
                                         // Folders\Inbox\Old" into "Inbox\Old", so the server path
                                         // mirrors the user-visible tree instead of nesting under a
@@ -468,13 +468,13 @@ namespace LanlaNex
                                             {
                                                 label6.Invoke(new MethodInvoker(() =>
                                                 {
-                                                    alert.prStatus = "Extracting Folder: ( " + folderInfo.RetrieveFullPath().ToString() + " )";
+                                                    alert.prStatus = "Extracting Folder: ( " + folderInfo.RetrieveFullPath() + " )";
 
                                                 }));
                                             }
                                             else
                                             {
-                                                alert.prStatus = "Extracting Folder: ( " + folderInfo.RetrieveFullPath().ToString() + " )";
+                                                alert.prStatus = "Extracting Folder: ( " + folderInfo.RetrieveFullPath() + " )";
                                             }
 
                                             MessageInfoCollection messageInfoCollection = folderInfo.GetContents();
@@ -538,7 +538,7 @@ namespace LanlaNex
                                                                 alert.ProgressValue = i;
                                                                 if (message.Subject != null)
                                                                 {
-                                                                    alert.prStatus = "Saving Message " + i.ToString() + "/" + counter.ToString() + ": ( " + message.Subject.ToString() + " )";
+                                                                    alert.prStatus = "Saving Message " + i.ToString() + "/" + counter.ToString() + ": ( " + message.Subject + " )";
                                                                 }
                                                             }));
                                                         }
@@ -547,7 +547,7 @@ namespace LanlaNex
                                                             alert.ProgressValue = i;
                                                             if (message.Subject != null)
                                                             {
-                                                                alert.prStatus = "Saving Message " + i.ToString() + "/" + counter.ToString() + ": ( " + message.Subject.ToString() + " )";
+                                                                alert.prStatus = "Saving Message " + i.ToString() + "/" + counter.ToString() + ": ( " + message.Subject + " )";
                                                             }
                                                         }
                                                     }

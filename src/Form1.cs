@@ -276,8 +276,8 @@ namespace LanlaNex
                                             // the same full path. currentFolder, used in
                                             // AddMessage below, is the folder that initFolder
                                             // prepares.
-                                            AddFolderOSTPST(folderInfo.RetrieveFullPath().ToString(), folderInfo.ContainerClass);
-                                            initFolder(folderInfo.RetrieveFullPath().ToString());
+                                            AddFolderOSTPST(folderInfo.RetrieveFullPath(), folderInfo.ContainerClass);
+                                            initFolder(folderInfo.RetrieveFullPath());
                                             try
                                             {
                                                 if (treeView1.InvokeRequired)
@@ -288,13 +288,13 @@ namespace LanlaNex
                                                         // inside the same UI call, so only the "Extracting
                                                         // Folder" text is ever shown.
                                                         alert.prStatus = "Loading Message";
-                                                        alert.prStatus = "Extracting Folder: ( " + folderInfo.RetrieveFullPath().ToString() + " )";
+                                                        alert.prStatus = "Extracting Folder: ( " + folderInfo.RetrieveFullPath() + " )";
                                                     }));
                                                 }
                                                 else
                                                 {
                                                     alert.prStatus = "Loading Message";
-                                                    alert.prStatus = "Extracting Folder: ( " + folderInfo.RetrieveFullPath().ToString() + " )";
+                                                    alert.prStatus = "Extracting Folder: ( " + folderInfo.RetrieveFullPath() + " )";
                                                 }
 
                                                 MessageInfoCollection messageInfoCollection = folderInfo.GetContents();
@@ -309,13 +309,13 @@ namespace LanlaNex
                                                         // the value stops at 30 even when the maximum is
                                                         // larger.
                                                         alert.ProgressMaximumValue = messageInfoCollection.Count + 1;
-                                                        alert.prStatus = "Extracting Folder: ( " + folderInfo.RetrieveFullPath().ToString() + " )";
+                                                        alert.prStatus = "Extracting Folder: ( " + folderInfo.RetrieveFullPath() + " )";
                                                     }));
                                                 }
                                                 else
                                                 {
                                                     alert.ProgressMaximumValue = messageInfoCollection.Count + 1;
-                                                    alert.prStatus = "Extracting Folder: ( " + folderInfo.RetrieveFullPath().ToString() + " )";
+                                                    alert.prStatus = "Extracting Folder: ( " + folderInfo.RetrieveFullPath() + " )";
                                                 }
 
                                                 // An empty folder still gets its folder entry or
@@ -358,7 +358,7 @@ namespace LanlaNex
                                                                     alert.ProgressValue = i;
                                                                     if (message.Subject != null)
                                                                     {
-                                                                        alert.prStatus = "Saving Message " + i.ToString() + "/" + counter.ToString() + ": ( " + message.Subject.ToString() + " )";
+                                                                        alert.prStatus = "Saving Message " + i.ToString() + "/" + counter.ToString() + ": ( " + message.Subject + " )";
                                                                     }
 
                                                                 }));
@@ -368,7 +368,7 @@ namespace LanlaNex
                                                                 alert.ProgressValue = i;
                                                                 if (message.Subject != null)
                                                                 {
-                                                                    alert.prStatus = "Saving Message " + i.ToString() + "/" + counter.ToString() + ": ( " + message.Subject.ToString() + " )";
+                                                                    alert.prStatus = "Saving Message " + i.ToString() + "/" + counter.ToString() + ": ( " + message.Subject + " )";
                                                                 }
                                                             }
                                                         }
@@ -415,7 +415,7 @@ namespace LanlaNex
                                             // path made valid by GetValidFileName>, so identical
                                             // folder paths from different source files with the
                                             // same FileName share a directory.
-                                            var folderPath = destinationPath + "\\" + DestinationStoreName + "\\" + GetValidFileName(folderInfo.RetrieveFullPath().ToString());
+                                            var folderPath = destinationPath + "\\" + DestinationStoreName + "\\" + GetValidFileName(folderInfo.RetrieveFullPath());
 
                                             // CreateDirectory also creates missing parent
                                             // directories and does nothing if the directory
@@ -428,12 +428,12 @@ namespace LanlaNex
                                                 {
                                                     treeView1.Invoke((MethodInvoker)(() =>
                                                     {
-                                                        alert.prStatus = "Extracting Folder: ( " + folderInfo.RetrieveFullPath().ToString() + " )";
+                                                        alert.prStatus = "Extracting Folder: ( " + folderInfo.RetrieveFullPath() + " )";
                                                     }));
                                                 }
                                                 else
                                                 {
-                                                    alert.prStatus = "Extracting Folder: ( " + folderInfo.RetrieveFullPath().ToString() + " )";
+                                                    alert.prStatus = "Extracting Folder: ( " + folderInfo.RetrieveFullPath() + " )";
                                                 }
 
                                                 MessageInfoCollection messageInfoCollection = folderInfo.GetContents();
@@ -442,13 +442,13 @@ namespace LanlaNex
                                                     treeView1.Invoke((MethodInvoker)(() =>
                                                     {
                                                         alert.ProgressMaximumValue = messageInfoCollection.Count + 1;
-                                                        alert.prStatus = "Extracting Folder: ( " + folderInfo.RetrieveFullPath().ToString() + " )";
+                                                        alert.prStatus = "Extracting Folder: ( " + folderInfo.RetrieveFullPath() + " )";
                                                     }));
                                                 }
                                                 else
                                                 {
                                                     alert.ProgressMaximumValue = messageInfoCollection.Count + 1;
-                                                    alert.prStatus = "Extracting Folder: ( " + folderInfo.RetrieveFullPath().ToString() + " )";
+                                                    alert.prStatus = "Extracting Folder: ( " + folderInfo.RetrieveFullPath() + " )";
                                                 }
 
                                                 if (messageInfoCollection.Count > 0)
@@ -515,7 +515,7 @@ namespace LanlaNex
                                                                     alert.ProgressValue = i;
                                                                     if (message.Subject != null)
                                                                     {
-                                                                        alert.prStatus = "Saving Message " + i.ToString() + "/" + counter.ToString() + ": ( " + message.Subject.ToString() + " )";
+                                                                        alert.prStatus = "Saving Message " + i.ToString() + "/" + counter.ToString() + ": ( " + message.Subject + " )";
                                                                     }
 
                                                                 }));
@@ -525,7 +525,7 @@ namespace LanlaNex
                                                                 alert.ProgressValue = i;
                                                                 if (message.Subject != null)
                                                                 {
-                                                                    alert.prStatus = "Saving Message " + i.ToString() + "/" + counter.ToString() + ": ( " + message.Subject.ToString() + " )";
+                                                                    alert.prStatus = "Saving Message " + i.ToString() + "/" + counter.ToString() + ": ( " + message.Subject + " )";
                                                                 }
                                                             }
                                                         }
@@ -562,7 +562,7 @@ namespace LanlaNex
                                         try
                                         {
                                             Aspose.Email.Storage.Pst.FolderInfo folderInfo = sourceOstPstFile.GetFolderById(folder.folderInfo.EntryId);
-                                            var folderPath = destinationPath + "\\" + DestinationStoreName + "\\" + GetValidFileName(folderInfo.RetrieveFullPath().ToString());
+                                            var folderPath = destinationPath + "\\" + DestinationStoreName + "\\" + GetValidFileName(folderInfo.RetrieveFullPath());
                                             Directory.CreateDirectory(folderPath);
                                             try
                                             {
@@ -570,12 +570,12 @@ namespace LanlaNex
                                                 {
                                                     treeView1.Invoke((MethodInvoker)(() =>
                                                     {
-                                                        alert.prStatus = "Extracting Folder: ( " + folderInfo.RetrieveFullPath().ToString() + " )";
+                                                        alert.prStatus = "Extracting Folder: ( " + folderInfo.RetrieveFullPath() + " )";
                                                     }));
                                                 }
                                                 else
                                                 {
-                                                    alert.prStatus = "Extracting Folder: ( " + folderInfo.RetrieveFullPath().ToString() + " )";
+                                                    alert.prStatus = "Extracting Folder: ( " + folderInfo.RetrieveFullPath() + " )";
                                                 }
                                                 MessageInfoCollection messageInfoCollection = folderInfo.GetContents();
                                                 if (treeView1.InvokeRequired)
@@ -583,13 +583,13 @@ namespace LanlaNex
                                                     treeView1.Invoke((MethodInvoker)(() =>
                                                     {
                                                         alert.ProgressMaximumValue = messageInfoCollection.Count + 1;
-                                                        alert.prStatus = "Extracting Folder: ( " + folderInfo.RetrieveFullPath().ToString() + " )";
+                                                        alert.prStatus = "Extracting Folder: ( " + folderInfo.RetrieveFullPath() + " )";
                                                     }));
                                                 }
                                                 else
                                                 {
                                                     alert.ProgressMaximumValue = messageInfoCollection.Count + 1;
-                                                    alert.prStatus = "Extracting Folder: ( " + folderInfo.RetrieveFullPath().ToString() + " )";
+                                                    alert.prStatus = "Extracting Folder: ( " + folderInfo.RetrieveFullPath() + " )";
                                                 }
 
                                                 if (messageInfoCollection.Count > 0)
@@ -624,7 +624,7 @@ namespace LanlaNex
                                                                     alert.ProgressValue = i;
                                                                     if (message.Subject != null)
                                                                     {
-                                                                        alert.prStatus = "Saving Message " + i.ToString() + "/" + counter.ToString() + ": ( " + message.Subject.ToString() + " )";
+                                                                        alert.prStatus = "Saving Message " + i.ToString() + "/" + counter.ToString() + ": ( " + message.Subject + " )";
                                                                     }
 
                                                                 }));
@@ -634,7 +634,7 @@ namespace LanlaNex
                                                                 alert.ProgressValue = i;
                                                                 if (message.Subject != null)
                                                                 {
-                                                                    alert.prStatus = "Saving Message " + i.ToString() + "/" + counter.ToString() + ": ( " + message.Subject.ToString() + " )";
+                                                                    alert.prStatus = "Saving Message " + i.ToString() + "/" + counter.ToString() + ": ( " + message.Subject + " )";
                                                                 }
                                                             }
                                                         }
@@ -676,7 +676,7 @@ namespace LanlaNex
                                             // path is turned into a space; the destination keeps
                                             // its own. This is the only mode that does this after
                                             // GetValidFileName.
-                                            var folderPath = destinationPath + "\\" + (DestinationStoreName + "\\" + GetValidFileName(folderInfo.RetrieveFullPath().ToString())).Replace(@"/", " ");
+                                            var folderPath = destinationPath + "\\" + (DestinationStoreName + "\\" + GetValidFileName(folderInfo.RetrieveFullPath())).Replace(@"/", " ");
                                             Directory.CreateDirectory(folderPath);
                                             // This mode filters by the folder's ContainerClass, so
                                             // contact, task, note, calendar and journal folders
@@ -700,12 +700,12 @@ namespace LanlaNex
                                                     {
                                                         treeView1.Invoke((MethodInvoker)(() =>
                                                         {
-                                                            alert.prStatus = "Extracting Folder: ( " + folderInfo.RetrieveFullPath().ToString() + " )";
+                                                            alert.prStatus = "Extracting Folder: ( " + folderInfo.RetrieveFullPath() + " )";
                                                         }));
                                                     }
                                                     else
                                                     {
-                                                        alert.prStatus = "Extracting Folder: ( " + folderInfo.RetrieveFullPath().ToString() + " )";
+                                                        alert.prStatus = "Extracting Folder: ( " + folderInfo.RetrieveFullPath() + " )";
                                                     }
                                                     MessageInfoCollection messageInfoCollection = folderInfo.GetContents();
                                                     if (treeView1.InvokeRequired)
@@ -713,13 +713,13 @@ namespace LanlaNex
                                                         treeView1.Invoke((MethodInvoker)(() =>
                                                         {
                                                             alert.ProgressMaximumValue = messageInfoCollection.Count + 1;
-                                                            alert.prStatus = "Extracting Folder: ( " + folderInfo.RetrieveFullPath().ToString() + " )";
+                                                            alert.prStatus = "Extracting Folder: ( " + folderInfo.RetrieveFullPath() + " )";
                                                         }));
                                                     }
                                                     else
                                                     {
                                                         alert.ProgressMaximumValue = messageInfoCollection.Count + 1;
-                                                        alert.prStatus = "Extracting Folder: ( " + folderInfo.RetrieveFullPath().ToString() + " )";
+                                                        alert.prStatus = "Extracting Folder: ( " + folderInfo.RetrieveFullPath() + " )";
                                                     }
 
                                                     if (messageInfoCollection.Count > 0)
@@ -789,7 +789,7 @@ namespace LanlaNex
                                                                         alert.ProgressValue = i;
                                                                         if (message.Subject != null)
                                                                         {
-                                                                            alert.prStatus = "Saving Message " + i.ToString() + "/" + counter.ToString() + ": ( " + message.Subject.ToString() + " )";
+                                                                            alert.prStatus = "Saving Message " + i.ToString() + "/" + counter.ToString() + ": ( " + message.Subject + " )";
                                                                         }
 
                                                                     }));
@@ -799,7 +799,7 @@ namespace LanlaNex
                                                                     alert.ProgressValue = i;
                                                                     if (message.Subject != null)
                                                                     {
-                                                                        alert.prStatus = "Saving Message " + i.ToString() + "/" + counter.ToString() + ": ( " + message.Subject.ToString() + " )";
+                                                                        alert.prStatus = "Saving Message " + i.ToString() + "/" + counter.ToString() + ": ( " + message.Subject + " )";
                                                                     }
                                                                 }
                                                             }
@@ -841,7 +841,7 @@ namespace LanlaNex
                                         try
                                         {
                                             Aspose.Email.Storage.Pst.FolderInfo folderInfo = sourceOstPstFile.GetFolderById(folder.folderInfo.EntryId);
-                                            var folderPath = destinationPath + "\\" + DestinationStoreName + "\\" + GetValidFileName(folderInfo.RetrieveFullPath().ToString());
+                                            var folderPath = destinationPath + "\\" + DestinationStoreName + "\\" + GetValidFileName(folderInfo.RetrieveFullPath());
                                             Directory.CreateDirectory(folderPath);
 
                                             try
@@ -850,12 +850,12 @@ namespace LanlaNex
                                                 {
                                                     treeView1.Invoke((MethodInvoker)(() =>
                                                     {
-                                                        alert.prStatus = "Extracting Folder: ( " + folderInfo.RetrieveFullPath().ToString() + " )";
+                                                        alert.prStatus = "Extracting Folder: ( " + folderInfo.RetrieveFullPath() + " )";
                                                     }));
                                                 }
                                                 else
                                                 {
-                                                    alert.prStatus = "Extracting Folder: ( " + folderInfo.RetrieveFullPath().ToString() + " )";
+                                                    alert.prStatus = "Extracting Folder: ( " + folderInfo.RetrieveFullPath() + " )";
                                                 }
                                                 MessageInfoCollection messageInfoCollection = folderInfo.GetContents();
                                                 if (treeView1.InvokeRequired)
@@ -863,13 +863,13 @@ namespace LanlaNex
                                                     treeView1.Invoke((MethodInvoker)(() =>
                                                     {
                                                         alert.ProgressMaximumValue = messageInfoCollection.Count + 1;
-                                                        alert.prStatus = "Extracting Folder: ( " + folderInfo.RetrieveFullPath().ToString() + " )";
+                                                        alert.prStatus = "Extracting Folder: ( " + folderInfo.RetrieveFullPath() + " )";
                                                     }));
                                                 }
                                                 else
                                                 {
                                                     alert.ProgressMaximumValue = messageInfoCollection.Count + 1;
-                                                    alert.prStatus = "Extracting Folder: ( " + folderInfo.RetrieveFullPath().ToString() + " )";
+                                                    alert.prStatus = "Extracting Folder: ( " + folderInfo.RetrieveFullPath() + " )";
                                                 }
 
                                                 if (messageInfoCollection.Count > 0)
@@ -901,7 +901,7 @@ namespace LanlaNex
                                                                     alert.ProgressValue = i;
                                                                     if (message.Subject != null)
                                                                     {
-                                                                        alert.prStatus = "Saving Message " + i.ToString() + "/" + counter.ToString() + ": ( " + message.Subject.ToString() + " )";
+                                                                        alert.prStatus = "Saving Message " + i.ToString() + "/" + counter.ToString() + ": ( " + message.Subject + " )";
                                                                     }
 
                                                                 }));
@@ -911,7 +911,7 @@ namespace LanlaNex
                                                                 alert.ProgressValue = i;
                                                                 if (message.Subject != null)
                                                                 {
-                                                                    alert.prStatus = "Saving Message " + i.ToString() + "/" + counter.ToString() + ": ( " + message.Subject.ToString() + " )";
+                                                                    alert.prStatus = "Saving Message " + i.ToString() + "/" + counter.ToString() + ": ( " + message.Subject + " )";
                                                                 }
                                                             }
                                                         }
@@ -947,7 +947,7 @@ namespace LanlaNex
                                         try
                                         {
                                             Aspose.Email.Storage.Pst.FolderInfo folderInfo = sourceOstPstFile.GetFolderById(folder.folderInfo.EntryId);
-                                            var folderPath = destinationPath + "\\" + DestinationStoreName + "\\" + GetValidFileName(folderInfo.RetrieveFullPath().ToString());
+                                            var folderPath = destinationPath + "\\" + DestinationStoreName + "\\" + GetValidFileName(folderInfo.RetrieveFullPath());
                                             Directory.CreateDirectory(folderPath);
                                             try
                                             {
@@ -955,12 +955,12 @@ namespace LanlaNex
                                                 {
                                                     treeView1.Invoke((MethodInvoker)(() =>
                                                     {
-                                                        alert.prStatus = "Extracting Folder: ( " + folderInfo.RetrieveFullPath().ToString() + " )";
+                                                        alert.prStatus = "Extracting Folder: ( " + folderInfo.RetrieveFullPath() + " )";
                                                     }));
                                                 }
                                                 else
                                                 {
-                                                    alert.prStatus = "Extracting Folder: ( " + folderInfo.RetrieveFullPath().ToString() + " )";
+                                                    alert.prStatus = "Extracting Folder: ( " + folderInfo.RetrieveFullPath() + " )";
                                                 }
 
                                                 MessageInfoCollection messageInfoCollection = folderInfo.GetContents();
@@ -969,13 +969,13 @@ namespace LanlaNex
                                                     treeView1.Invoke((MethodInvoker)(() =>
                                                     {
                                                         alert.ProgressMaximumValue = messageInfoCollection.Count + 1;
-                                                        alert.prStatus = "Extracting Folder: ( " + folderInfo.RetrieveFullPath().ToString() + " )";
+                                                        alert.prStatus = "Extracting Folder: ( " + folderInfo.RetrieveFullPath() + " )";
                                                     }));
                                                 }
                                                 else
                                                 {
                                                     alert.ProgressMaximumValue = messageInfoCollection.Count + 1;
-                                                    alert.prStatus = "Extracting Folder: ( " + folderInfo.RetrieveFullPath().ToString() + " )";
+                                                    alert.prStatus = "Extracting Folder: ( " + folderInfo.RetrieveFullPath() + " )";
                                                 }
                                                 if (messageInfoCollection.Count > 0)
                                                 {
@@ -1006,7 +1006,7 @@ namespace LanlaNex
                                                                     alert.ProgressValue = i;
                                                                     if (message.Subject != null)
                                                                     {
-                                                                        alert.prStatus = "Saving Message " + i.ToString() + "/" + counter.ToString() + ": ( " + message.Subject.ToString() + " )";
+                                                                        alert.prStatus = "Saving Message " + i.ToString() + "/" + counter.ToString() + ": ( " + message.Subject + " )";
                                                                     }
 
                                                                 }));
@@ -1016,7 +1016,7 @@ namespace LanlaNex
                                                                 alert.ProgressValue = i;
                                                                 if (message.Subject != null)
                                                                 {
-                                                                    alert.prStatus = "Saving Message " + i.ToString() + "/" + counter.ToString() + ": ( " + message.Subject.ToString() + " )";
+                                                                    alert.prStatus = "Saving Message " + i.ToString() + "/" + counter.ToString() + ": ( " + message.Subject + " )";
                                                                 }
                                                             }
                                                         }

@@ -454,7 +454,7 @@ namespace LanlaNex
                                             // own top-level folder on the server. For "john.ost"
                                             // and a full path of "Top of Personal Folders\Inbox",
                                             // the result is "john\Inbox".
-                                            String fullPath = DestinationStoreName + "\\" + folderInfo.RetrieveFullPath().ToString();
+                                            String fullPath = DestinationStoreName + "\\" + folderInfo.RetrieveFullPath();
                                             fullPath = fullPath.Replace("Top of Personal Folders\\", "");
                                             fullPath = fullPath.Replace("Top of Personal Folders\\", "");
 
@@ -492,7 +492,7 @@ namespace LanlaNex
                                                         this.buttonMigration.Invoke((MethodInvoker)delegate
                                                         {
                                                             this.toolStripStatusL1.Text = "Loading Message";
-                                                            toolStripStatusL1.Text = "Extracting Folder: ( " + folderInfo.RetrieveFullPath().ToString() + " )";
+                                                            toolStripStatusL1.Text = "Extracting Folder: ( " + folderInfo.RetrieveFullPath() + " )";
 
                                                             if (tempLog != null)
                                                             {
@@ -511,7 +511,7 @@ namespace LanlaNex
                                                         }
                                                         toolStripStatusL1.Text = "Loading Message";
 
-                                                        toolStripStatusL1.Text = "Extracting Folder: ( " + folderInfo.RetrieveFullPath().ToString() + " )";
+                                                        toolStripStatusL1.Text = "Extracting Folder: ( " + folderInfo.RetrieveFullPath() + " )";
                                                     }
                                                     #endregion
 
@@ -574,7 +574,7 @@ namespace LanlaNex
                                                                             this.progressBar1.Value = imt;
                                                                             if (message.Subject != null)
                                                                                 toolStripStatusL1.Text = "Saving Message " + imt.ToString() + "/" + counter.ToString()
-                                                                                    + ": ( " + message.Subject.ToString() + " )";
+                                                                                    + ": ( " + message.Subject + " )";
 
                                                                             if (tempLog != null)
                                                                             {
@@ -585,7 +585,7 @@ namespace LanlaNex
                                                                     {
                                                                         if (message.Subject != null)
                                                                             toolStripStatusL1.Text = "Saving Message " + imt.ToString() + "/" + counter.ToString()
-                                                                                + ": ( " + message.Subject.ToString() + " )";
+                                                                                + ": ( " + message.Subject + " )";
 
                                                                         if (tempLog != null)
                                                                         {
