@@ -477,7 +477,6 @@ namespace LanlaNex
                                                                     // and the inner catch drops it. Items of other
                                                                     // classes in a folder exported as VCF are therefore
                                                                     // skipped, and progress still advances.
-                                                                    MapiContact contact = new MapiContact();
                                                                     ((MapiContact)(message.ToMapiMessageItem())).Save(GetMessageFilePath(folderPath, message.Subject, ".vcf"), Aspose.Email.Mapi.ContactSaveFormat.VCard);
                                                                 }
                                                                 catch (InvalidCastException) { }
@@ -490,7 +489,6 @@ namespace LanlaNex
                                                                     // In the same way, only items that convert to
                                                                     // MapiCalendar produce an .ics file. Others fail the
                                                                     // cast and are skipped by the inner catch.
-                                                                    MapiCalendar calender = new MapiCalendar();
                                                                     ((MapiCalendar)(message.ToMapiMessageItem())).Save(GetMessageFilePath(folderPath, message.Subject, ".ics"), Aspose.Email.Calendar.AppointmentSaveFormat.Ics);
                                                                 }
                                                                 catch (InvalidCastException) { }
@@ -758,13 +756,11 @@ namespace LanlaNex
                                                                             // that begin with "From ", after any ">", take one
                                                                             // more ">", so that they start no entry.
                                                                             string txtLine = "From - ";
-                                                                            string removefilepath = emlFilepath;
-                                                                            string filePath = emlFilepath;
                                                                             // StreamReader detects the encoding from a byte
                                                                             // order mark and defaults to UTF-8. The text is then
                                                                             // written again through the writer's default UTF-8
                                                                             // encoding.
-                                                                            StreamReader reader = new StreamReader(filePath);
+                                                                            StreamReader reader = new StreamReader(emlFilepath);
                                                                             string readFullTextFile = reader.ReadToEnd();
                                                                             reader.Close();
                                                                             mboxWriter.Write(txtLine);
@@ -774,7 +770,7 @@ namespace LanlaNex
                                                                             // The EML is deleted only after its text has reached
                                                                             // the mbox writer. If an exception occurs before
                                                                             // that, the .eml file is left in the folder.
-                                                                            File.Delete(removefilepath);
+                                                                            File.Delete(emlFilepath);
                                                                         }
                                                                     }
                                                                     catch
