@@ -456,7 +456,6 @@ namespace LanlaNex
                                         // mirrors the user-visible tree instead of nesting under a
                                         // folder of that name.
                                         folderPath = folderPath.Replace("Top of Personal Folders\\", "");
-                                        folderPath = folderPath.Replace("Top of Personal Folders\\", "");
 
                                         // CurrentFolder is shared state read by
                                         // ImportOffice365Server for every item of this folder, so
@@ -729,9 +728,9 @@ namespace LanlaNex
                 // Sets MAPI property 0x0E07 (message flags) to 1 before saving; without an
                 // explicit value a message created this way may be stored with the server's
                 // default flags.
-                ExtendedPropertyDefinition ar = new ExtendedPropertyDefinition(0x0E07, MapiPropertyType.Integer);
+                ExtendedPropertyDefinition messageFlags = new ExtendedPropertyDefinition(0x0E07, MapiPropertyType.Integer);
 
-                emailmessage.SetExtendedProperty(ar, 1);
+                emailmessage.SetExtendedProperty(messageFlags, 1);
 
                 try
                 {
@@ -744,8 +743,6 @@ namespace LanlaNex
                     notSavedCount++;
                 }
                 File.Delete(tempsavepath);
-
-                emailmessage = null;
             }
             catch (Exception ex)
             {
@@ -764,7 +761,6 @@ namespace LanlaNex
             {
                 Contact contact = new Contact(exservices);
 
-                MapiContact mapicontact = new MapiContact();
                 PhysicalAddressEntry home = new PhysicalAddressEntry();
                 PhysicalAddressEntry work = new PhysicalAddressEntry();
                 PhysicalAddressEntry other = new PhysicalAddressEntry();
@@ -773,7 +769,7 @@ namespace LanlaNex
                 EmailAddress email3 = new EmailAddress();
                 // The cast throws for items that are not contacts, which is caught by the outer
                 // handler and shown to the user; nothing is saved in that case.
-                mapicontact = (MapiContact)message.ToMapiMessageItem();
+                MapiContact mapicontact = (MapiContact)message.ToMapiMessageItem();
 
                 string displayname = mapicontact.NameInfo.DisplayName;
                 if (!string.IsNullOrEmpty(displayname))
@@ -845,7 +841,6 @@ namespace LanlaNex
                         contact.AssistantName = assistantName;
                     }
 
-                    string personalHomePage = mapicontact.PersonalInfo.PersonalHomePage;
                     string businessHomePage = mapicontact.PersonalInfo.BusinessHomePage;
                     if (!string.IsNullOrEmpty(businessHomePage))
                     {
@@ -870,10 +865,10 @@ namespace LanlaNex
                         home.City = m_homecity;
                     }
 
-                    string m_hoemCountry = mapicontact.PhysicalAddresses.HomeAddress.Country;
-                    if (!string.IsNullOrEmpty(m_hoemCountry))
+                    string m_homeCountry = mapicontact.PhysicalAddresses.HomeAddress.Country;
+                    if (!string.IsNullOrEmpty(m_homeCountry))
                     {
-                        home.CountryOrRegion = m_hoemCountry;
+                        home.CountryOrRegion = m_homeCountry;
                     }
 
                     string m_homecountrycode = mapicontact.PhysicalAddresses.HomeAddress.CountryCode;
@@ -889,8 +884,6 @@ namespace LanlaNex
                     {
                         home.PostalCode = m_homezipcode;
                     }
-
-                    string m_homepostbox = mapicontact.PhysicalAddresses.HomeAddress.PostOfficeBox;
 
                     string m_homestate = mapicontact.PhysicalAddresses.HomeAddress.StateOrProvince;
                     if (!string.IsNullOrEmpty(m_homestate))
@@ -924,15 +917,11 @@ namespace LanlaNex
                         work.CountryOrRegion = m_workcountry;
                     }
 
-                    string m_workcountrycode = mapicontact.PhysicalAddresses.WorkAddress.CountryCode;
-
                     string m_workzipcode = mapicontact.PhysicalAddresses.WorkAddress.PostalCode;
                     if (!string.IsNullOrEmpty(m_workzipcode))
                     {
                         work.PostalCode = m_workzipcode;
                     }
-
-                    string m_workpostbox = mapicontact.PhysicalAddresses.WorkAddress.PostOfficeBox;
 
                     string m_workstate = mapicontact.PhysicalAddresses.WorkAddress.StateOrProvince;
                     if (!string.IsNullOrEmpty(m_workstate))
@@ -940,10 +929,10 @@ namespace LanlaNex
                         work.State = m_workstate;
                     }
 
-                    string m_workstree = mapicontact.PhysicalAddresses.WorkAddress.Street;
-                    if (!string.IsNullOrEmpty(m_workstree))
+                    string m_workstreet = mapicontact.PhysicalAddresses.WorkAddress.Street;
+                    if (!string.IsNullOrEmpty(m_workstreet))
                     {
-                        work.Street = m_workstree;
+                        work.Street = m_workstreet;
                     }
 
                     string m_otheraddress = mapicontact.PhysicalAddresses.OtherAddress.Address;
@@ -964,15 +953,11 @@ namespace LanlaNex
                         other.CountryOrRegion = m_othercountry;
                     }
 
-                    string m_othercountrycode = mapicontact.PhysicalAddresses.OtherAddress.CountryCode;
-
                     string m_otherzipcode = mapicontact.PhysicalAddresses.OtherAddress.PostalCode;
                     if (!string.IsNullOrEmpty(m_otherzipcode))
                     {
                         other.PostalCode = m_otherzipcode;
                     }
-
-                    string m_otherpostbox = mapicontact.PhysicalAddresses.OtherAddress.PostOfficeBox;
 
                     string m_otherstate = mapicontact.PhysicalAddresses.OtherAddress.StateOrProvince;
                     if (!string.IsNullOrEmpty(m_otherstate))
@@ -980,10 +965,10 @@ namespace LanlaNex
                         other.State = m_otherstate;
                     }
 
-                    string m_otherstree = mapicontact.PhysicalAddresses.OtherAddress.Street;
-                    if (!string.IsNullOrEmpty(m_otherstree))
+                    string m_otherstreet = mapicontact.PhysicalAddresses.OtherAddress.Street;
+                    if (!string.IsNullOrEmpty(m_otherstreet))
                     {
-                        other.Street = m_otherstree;
+                        other.Street = m_otherstreet;
                     }
 
                     // All three addresses are assigned even when nothing was filled in, so the
@@ -1002,10 +987,10 @@ namespace LanlaNex
                     // Each email slot is written only when it has a display name or an address, so
                     // empty source slots leave the server slot unset rather than blank.
                     bool hasemail1 = false;
-                    string m_email1dislplay = mapicontact.ElectronicAddresses.Email1.DisplayName;
-                    if (!string.IsNullOrEmpty(m_email1dislplay))
+                    string m_email1display = mapicontact.ElectronicAddresses.Email1.DisplayName;
+                    if (!string.IsNullOrEmpty(m_email1display))
                     {
-                        email1.Name = m_email1dislplay;
+                        email1.Name = m_email1display;
                         hasemail1 = true;
                     }
                     string m_email1address = mapicontact.ElectronicAddresses.Email1.EmailAddress;
@@ -1016,10 +1001,10 @@ namespace LanlaNex
                     }
 
                     bool hasemail2 = false;
-                    string m_email2dislplay = mapicontact.ElectronicAddresses.Email2.DisplayName;
-                    if (!string.IsNullOrEmpty(m_email2dislplay))
+                    string m_email2display = mapicontact.ElectronicAddresses.Email2.DisplayName;
+                    if (!string.IsNullOrEmpty(m_email2display))
                     {
-                        email2.Name = m_email2dislplay;
+                        email2.Name = m_email2display;
                         hasemail2 = true;
                     }
                     string m_email2address = mapicontact.ElectronicAddresses.Email2.EmailAddress;
@@ -1030,10 +1015,10 @@ namespace LanlaNex
                     }
 
                     bool hasemail3 = false;
-                    string m_email3dislplay = mapicontact.ElectronicAddresses.Email3.DisplayName;
-                    if (!string.IsNullOrEmpty(m_email3dislplay))
+                    string m_email3display = mapicontact.ElectronicAddresses.Email3.DisplayName;
+                    if (!string.IsNullOrEmpty(m_email3display))
                     {
-                        email3.Name = m_email3dislplay;
+                        email3.Name = m_email3display;
                         hasemail3 = true;
                     }
                     string m_email3address = mapicontact.ElectronicAddresses.Email3.EmailAddress;
@@ -1220,12 +1205,11 @@ namespace LanlaNex
             try
             {
                 Appointment appointment = new Appointment(exservices);
-                MapiCalendar mc = new MapiCalendar();
                 try
                 {
                     // If the cast or any property copy throws, the remaining fields are skipped
                     // but the save below still runs, which can create a partly filled appointment.
-                    mc = (MapiCalendar)message.ToMapiMessageItem();
+                    MapiCalendar mc = (MapiCalendar)message.ToMapiMessageItem();
 
                     appointment.Body = mc.Body;
                     if (mc.Attachments.Count > 0)

@@ -144,8 +144,6 @@ namespace Aspose.Email.Mapi
 
     public class MapiContact : MapiMessage
     {
-        public MapiContact() : base("IPM.Contact") { }
-
         internal MapiContact(MapiMessage message) : base(message) { }
 
         public MapiContactNamePropertySet NameInfo { get { return new MapiContactNamePropertySet(this); } }
@@ -250,8 +248,6 @@ namespace Aspose.Email.Mapi
 
     public class MapiCalendar : MapiMessage
     {
-        public MapiCalendar() : base("IPM.Appointment") { }
-
         internal MapiCalendar(MapiMessage message) : base(message) { }
 
         public string Location { get { return Get("Location"); } }
