@@ -679,7 +679,7 @@ namespace LanlaNex
         /// bits with XOR, e.g. four words 0x1, 0x2, 0x4, 0x8 give "F"; collisions are possible but
         /// unlikely within one run.
         /// </summary>
-        public string GetFormNumber()
+        public string GetTempFileNumber()
         {
             byte[] uuid = Guid.NewGuid().ToByteArray();
             uint result = BitConverter.ToUInt32(uuid, 0) ^ BitConverter.ToUInt32(uuid, 4) ^ BitConverter.ToUInt32(uuid, 8) ^ BitConverter.ToUInt32(uuid, 12);
@@ -697,7 +697,7 @@ namespace LanlaNex
             {
                 // A fresh random name per item keeps concurrent or leftover temp files from
                 // clashing.
-                String tempsavepath = tempPath + "\\" + "temp" + GetFormNumber() + ".eml";
+                String tempsavepath = tempPath + "\\" + "temp" + GetTempFileNumber() + ".eml";
 
                 message.Save(tempsavepath, Aspose.Email.SaveOptions.DefaultEml);
                 EmailMessage emailmessage = new EmailMessage(exservices);

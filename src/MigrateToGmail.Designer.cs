@@ -189,7 +189,7 @@ namespace LanlaNex
             this.buttonCancel.TabIndex = 68;
             this.buttonCancel.Text = "Exit";
             this.buttonCancel.UseVisualStyleBackColor = false;
-            this.buttonCancel.Click += new System.EventHandler(this.button2_Click);
+            this.buttonCancel.Click += new System.EventHandler(this.buttonCancel_Click);
             // 
             // buttonMigration
             // 
@@ -204,7 +204,7 @@ namespace LanlaNex
             this.buttonMigration.TabIndex = 67;
             this.buttonMigration.Text = "Import Now";
             this.buttonMigration.UseVisualStyleBackColor = false;
-            this.buttonMigration.Click += new System.EventHandler(this.button1_Click);
+            this.buttonMigration.Click += new System.EventHandler(this.buttonMigration_Click);
             // 
             // label1
             // 

@@ -13,7 +13,7 @@ namespace LanlaNex
 {
     public partial class MigrateToGmail : Form
     {
-        #region Veriables
+        #region Variables
         String rootFolder = "Inbox";
         public String SoftwareAs { get; set; }
         public Product pd { get; set; }
@@ -63,7 +63,7 @@ namespace LanlaNex
 
         #region buttons control events
 
-        private void button2_Click(object sender, EventArgs e)
+        private void buttonCancel_Click(object sender, EventArgs e)
         {
             // The button text doubles as state: "Cancel" while an import runs sets the flag, and
             // any other text closes the form.
@@ -78,15 +78,15 @@ namespace LanlaNex
         /// The import runs on a BackgroundWorker so the form stays responsive; LoadData reaches the
         /// controls through Invoke.
         /// </summary>
-        private void button1_Click(object sender, EventArgs e)
+        private void buttonMigration_Click(object sender, EventArgs e)
         {
             try
             {
                 // A run that the user cancelled before does not cancel this one.
                 cancel_process = false;
-                BackgroundWorker parsingProcess = new BackgroundWorker();
-                parsingProcess.DoWork += LoadData;
-                parsingProcess.RunWorkerAsync();
+                BackgroundWorker migrationWorker = new BackgroundWorker();
+                migrationWorker.DoWork += LoadData;
+                migrationWorker.RunWorkerAsync();
             }
             catch (Exception ex)
             { }
@@ -240,7 +240,7 @@ namespace LanlaNex
                         {
                             try
                             {
-                                if (path != "" && path != "" && path != "" && path != "" && path != "" && path != "")
+                                if (path != "")
                                 {
                                     addusercatalog += path;
                                     if (!this.imapclientservices.ExistFolder(addusercatalog))
@@ -360,9 +360,9 @@ namespace LanlaNex
         {
             if (!String.IsNullOrEmpty(append))
             {
-                var splitPaet = append.Split(new[] { '\\' });
+                var splitPath = append.Split(new[] { '\\' });
 
-                foreach (var ltr in splitPaet)
+                foreach (var ltr in splitPath)
                 {
                     if (ltr != "")
                     {
@@ -455,7 +455,6 @@ namespace LanlaNex
                                             // and a full path of "Top of Personal Folders\Inbox",
                                             // the result is "john\Inbox".
                                             String fullPath = DestinationStoreName + "\\" + folderInfo.RetrieveFullPath();
-                                            fullPath = fullPath.Replace("Top of Personal Folders\\", "");
                                             fullPath = fullPath.Replace("Top of Personal Folders\\", "");
 
                                             this.CurrentFolder = InitFolderPathID(fullPath, folderInfo.ContainerClass);
@@ -558,7 +557,7 @@ namespace LanlaNex
                                                                     // advances imt only.
                                                                     Boolean saved = true;
                                                                     if (!message.MessageClass.ToLower().Contains("activity") && !message.MessageClass.ToLower().Contains("contact") && !message.MessageClass.ToLower().Contains("appointment") && !message.MessageClass.ToLower().Contains("task") && !message.MessageClass.ToLower().Contains("stickynote") && !message.MessageClass.ToLower().Contains("distlist"))
-                                                                        saved = ImportOffice365Server(message.MessageClass, message);
+                                                                        saved = SaveOnImapServer(message.MessageClass, message);
 
                                                                     // Incremented before the UI update. Invoke runs
                                                                     // synchronously, so the delegate reads this value of
@@ -715,7 +714,7 @@ namespace LanlaNex
         /// <param name="itemType"></param>
         /// <param name="message"></param>
         /// <returns>Whether the server took the message.</returns>
-        Boolean ImportOffice365Server(String itemType, MapiMessage message)
+        Boolean SaveOnImapServer(String itemType, MapiMessage message)
         {
             try
             {
@@ -749,7 +748,7 @@ namespace LanlaNex
             {
                 // Each message goes through its own .eml file under tempPath. The file is deleted
                 // once the append is done, whether or not the server took it.
-                String fileName = tempPath + "\\temp" + this.GetFormNumber() + ".eml";
+                String fileName = tempPath + "\\temp" + this.GetTempFileNumber() + ".eml";
 
                 message.Save(fileName, Aspose.Email.SaveOptions.DefaultEml);
                 try
@@ -776,12 +775,11 @@ namespace LanlaNex
         /// XORs the four 32-bit words of a new GUID and formats the result as uppercase hex without
         /// leading zeros, so it is 1 to 8 characters. For example, 0x00AB12CD gives "AB12CD".
         /// </summary>
-        public string GetFormNumber()
+        public string GetTempFileNumber()
         {
             byte[] buffer = Guid.NewGuid().ToByteArray();
-            uint iSeed = BitConverter.ToUInt32(buffer, 0) ^ BitConverter.ToUInt32(buffer, 4) ^ BitConverter.ToUInt32(buffer, 8) ^ BitConverter.ToUInt32(buffer, 12);
-            var number = iSeed.ToString("X");
-            return number;
+            uint result = BitConverter.ToUInt32(buffer, 0) ^ BitConverter.ToUInt32(buffer, 4) ^ BitConverter.ToUInt32(buffer, 8) ^ BitConverter.ToUInt32(buffer, 12);
+            return result.ToString("X");
         }
 
         /// <summary>

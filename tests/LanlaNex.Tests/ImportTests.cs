@@ -111,12 +111,12 @@ namespace LanlaNex.Tests
                 {
                     if (cancel.Text == "Cancel" && !again)
                     {
-                        Harness.Call(migrate, "button2_Click", migrate, EventArgs.Empty);
+                        Harness.Call(migrate, "buttonCancel_Click", migrate, EventArgs.Empty);
                     }
                     else if (cancel.Text == "Exit" && !again)
                     {
                         again = true;
-                        Harness.Call(migrate, "button1_Click", migrate, EventArgs.Empty);
+                        Harness.Call(migrate, "buttonMigration_Click", migrate, EventArgs.Empty);
                     }
                     else if (cancel.Text == "Exit")
                     {
@@ -124,7 +124,7 @@ namespace LanlaNex.Tests
                         migrate.Close();
                     }
                 };
-                Harness.Call(migrate, "button1_Click", migrate, EventArgs.Empty);
+                Harness.Call(migrate, "buttonMigration_Click", migrate, EventArgs.Empty);
             });
             Harness.Call(form, "toolStripGmail_Click", form, EventArgs.Empty);
 
