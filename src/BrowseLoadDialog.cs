@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Windows.Forms;
 using System.IO;
-using LanlaNex;
 using System.Drawing;
 
 namespace LanlaNex
@@ -107,7 +106,6 @@ namespace LanlaNex
                             name = name.Replace(".pst", "");
                             name = name.Replace(".ost", "");
                             name = name.Replace(".nst", "");
-                            long size = fileInfo.Length;
                             // Entries are skipped when their full path is already listed, so
                             // rescanning a folder adds nothing twice.
                             if (FoundFileList(fullName) == false)
@@ -157,19 +155,17 @@ namespace LanlaNex
         /// files are added and then that subfolder is searched. A folder's own .tgz files are only
         /// listed when it has no subfolders.
         /// </summary>
-        private void PopulateFolderTreeView(string directoryValue)
+        private void ListFolderTree(string directoryValue)
         {
             try
             {
                 string[] directories = Directory.GetDirectories(directoryValue);
                 if (directories.Length != 0)
                 {
-                    string[] array = directories;
-                    foreach (string text in array)
+                    foreach (string text in directories)
                     {
                         try
                         {
-                            text.Substring(text.LastIndexOf('\\') + 1, text.Length - text.LastIndexOf('\\') - 1);
                             DirectoryInfo directoryInfo = new DirectoryInfo(text);
                             FileInfo[] files = directoryInfo.GetFiles();
                             foreach (FileInfo fileInfo in files)
@@ -185,7 +181,6 @@ namespace LanlaNex
                                         name = name.Replace(".ost", "");
                                         name = name.Replace(".pst", "");
                                         name = name.Replace(".nst", "");
-                                        long size = fileInfo.Length;
                                         sourceFileList sourceFileList = new sourceFileList();
                                         sourceFileList.FilePath = fullName;
                                         sourceFileList.FileName = name;
@@ -221,7 +216,7 @@ namespace LanlaNex
                             {
                                 // A failure deeper in the tree is reported and the loop goes on
                                 // with the next sibling folder.
-                                this.PopulateFolderTreeView(text);
+                                this.ListFolderTree(text);
                             }
                             catch (Exception ex)
                             {
@@ -248,7 +243,6 @@ namespace LanlaNex
                             string name2 = fileInfo2.Name;
                             name2 = name2.ToLower();
                             name2 = name2.Replace(".tgz", "");
-                            long size2 = fileInfo2.Length;
                             sourceFileList sourceFileList2 = new sourceFileList();
                             sourceFileList2.FilePath = fullName2;
                             sourceFileList2.FileName = name2;
@@ -288,8 +282,7 @@ namespace LanlaNex
             if (opn.ShowDialog() == DialogResult.OK)
             {
                 string[] fileNames = opn.FileNames;
-                string[] array = fileNames;
-                foreach (string text in array)
+                foreach (string text in fileNames)
                 {
                     try
                     {
@@ -355,7 +348,7 @@ namespace LanlaNex
                 return;
             }
             this.sourceFileListData.Remove((sourceFileList)selectedObject);
-            this.objectListView1.RemoveObject((sourceFileList)selectedObject);
+            this.objectListView1.RemoveObject(selectedObject);
             this.objectListView1.Refresh();
         }
         private void button4_Click(object sender, EventArgs e)
